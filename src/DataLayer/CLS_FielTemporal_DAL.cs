@@ -4,7 +4,7 @@ using System.Data.SqlClient;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 
-using LORVAVEX.PROCNASA.DataAccess.SqlHelper;
+using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer;
 using LORVAVEX.MINETRA.CoreFoundation.Common.Security.Functions;
@@ -52,7 +52,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
       string Query = string.Format("select top 1 * from {1} where {0} > 0 order by {0} desc;",
                                       "Num_Doc", BookName);
 
-      DataTable Stables = LORVAVEX.PROCNASA.DataAccess.SqlHelper.SqlHelper.ExecuteDatatable(Query, LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString);
+      DataTable Stables = LORVAVEX.PROCNASA.DataAccess.SqlHelper.ExecuteDatatable(Query, LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString);
 
       if (Stables != null && Stables.Rows.Count > 0)
         return GetFIELInfo(Stables.Rows[0]);

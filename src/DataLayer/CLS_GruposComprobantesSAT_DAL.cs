@@ -3,7 +3,7 @@ using LORVAVEX.MINETRA.Satelites.EasyDocument;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer;
 using LORVAVEX.MINETRA.Satelites.Peoplesoft.DataLayer;
-using LORVAVEX.PROCNASA.DataAccess.SqlHelper;
+using LORVAVEX.PROCNASA.DataAccess;
 
 using LORVAVEX.MINETRA.Satelites.Facturak;
 using LORVAVEX.MINETRA.Satelites.Facturak.Data;

@@ -1,5 +1,5 @@
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
-using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer.ModEnums;
+using static LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer.ModEnums;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.DefaultBooks;
 using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.EntityObjects.Articulo69;
 using LORVAVEX.PROCNASA.DataAccess;

@@ -1,0 +1,7 @@
+// Stand-in: namespaces of the platform that the project's files import and whose types they do not
+// call. Each holds one empty marker type so that the namespace exists.
+namespace LORVAVEX.MINETRA_BAL.BusinessObjects { internal class Namespace { } }
+namespace LORVAVEX.PROCNASA.GLOBAL.Logs { internal class Namespace { } }
+namespace LORVAVEX.PROCNASA.Logger.Class { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.Satelites.Facturak { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects { internal class Namespace { } }
