@@ -3,5 +3,5 @@
 namespace LORVAVEX.MINETRA_BAL.BusinessObjects { internal class Namespace { } }
 namespace LORVAVEX.PROCNASA.GLOBAL.Logs { internal class Namespace { } }
 namespace LORVAVEX.PROCNASA.Logger.Class { internal class Namespace { } }
-namespace LORVAVEX.MINETRA.Satelites.Facturak { internal class Namespace { } }
 namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.CoreFoundation.Common.Security.Functions { internal class Namespace { } }

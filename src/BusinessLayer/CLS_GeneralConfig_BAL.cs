@@ -2,9 +2,7 @@ using System;
 
 using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer;
 using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.EntityObjects;
-using LORVAVEX.PROCNASA.GLOBAL;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
 
 namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
 {
@@ -75,50 +73,35 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
         {
             try
             {
-                String BookDescription = "Book para almacenar la configuracion general.";
-                CLS_BookInfo oBookInfo = new CLS_BookInfo();
-
-                oBookInfo.ActualFolio = 1;
-                oBookInfo.InitialFolio = 1;
-                oBookInfo.LastUser = gUsuario.Login;
-                oBookInfo.Name = CLS_GeneralConfig_DAL.BookName;
-                oBookInfo.Description = "Configuracion General";
-                oBookInfo.HeaderTableName = CLS_GeneralConfig_DAL.BookName;
-                oBookInfo.Status = CLS_BookInfo.eStatus.Activo;
-
                 CLS_Template_Field_Collection columns = new CLS_Template_Field_Collection();
-                AddColumn(columns, "TipoFecha", "Tipo de Fecha", "TEXTO");
-                AddColumn(columns, "dirfacEmitidas", "Facturas Emitidas", "TEXTO");
-                AddColumn(columns, "dirfacRecibidas", "Facturas Recibidas", "TEXTO");
-                AddColumn(columns, "dirRetEmitidas", "Retenciones Emitidas", "TEXTO");
-                AddColumn(columns, "dirRetRecibidas", "Retenciones Recibidas", "TEXTO");
-                AddColumn(columns, "dirImport", "Carpeta de Importacion", "TEXTO");
-                AddColumn(columns, "dirProcessed", "Carpeta de Procesados", "TEXTO");
-                AddColumn(columns, "dirError", "Carpeta de Errores", "TEXTO");
-                AddColumn(columns, "importClient", "Importar Clientes", "SINO");
-                AddColumn(columns, "importProduct", "Importar Productos", "SINO");
-                AddColumn(columns, "importSupplier", "Importar Proveedores", "SINO");
-                AddColumn(columns, "importSupplierProduct", "Importar Productos de Proveedor", "SINO");
-                AddColumn(columns, "importTrabajador", "Importar Trabajadores", "SINO");
-                AddColumn(columns, "importTrabajadorProduct", "Importar Conceptos de Trabajador", "SINO");
-                AddColumn(columns, "MostrarImpuestos", "Mostrar Impuestos", "SINO");
-                AddColumn(columns, "MostrarImpuestosSum", "Mostrar Suma de Impuestos", "SINO");
-                AddColumn(columns, "MostrarImpuestosDet", "Mostrar Detalle de Impuestos", "SINO");
-                AddColumn(columns, "ContrasenaSAT", "Contraseña SAT", "CLAVE");
-                AddColumn(columns, "FormatOutputName", "Formato de Nombre de Salida", "TEXTO");
-                AddColumn(columns, "ImportarEspirit", "Importar Espirit", "SINO");
-                AddColumn(columns, "IDProyEspirit", "Proyecto Espirit", "TEXTO");
-                AddColumn(columns, "IntervalDays", "Dias por Intervalo", "NUMERO");
-                AddColumn(columns, "TryMonth", "Intentar por Mes", "SINO");
-                AddColumn(columns, "PartDay1", "Particion del Dia 1", "NUMERO");
-                AddColumn(columns, "PartDay2", "Particion del Dia 2", "NUMERO");
+                CLS_BookStructure_BAL.AddColumn(columns, "TipoFecha", "Tipo de Fecha", "TEXTO");
+                CLS_BookStructure_BAL.AddColumn(columns, "dirfacEmitidas", "Facturas Emitidas", "TEXTO");
+                CLS_BookStructure_BAL.AddColumn(columns, "dirfacRecibidas", "Facturas Recibidas", "TEXTO");
+                CLS_BookStructure_BAL.AddColumn(columns, "dirRetEmitidas", "Retenciones Emitidas", "TEXTO");
+                CLS_BookStructure_BAL.AddColumn(columns, "dirRetRecibidas", "Retenciones Recibidas", "TEXTO");
+                CLS_BookStructure_BAL.AddColumn(columns, "dirImport", "Carpeta de Importacion", "TEXTO");
+                CLS_BookStructure_BAL.AddColumn(columns, "dirProcessed", "Carpeta de Procesados", "TEXTO");
+                CLS_BookStructure_BAL.AddColumn(columns, "dirError", "Carpeta de Errores", "TEXTO");
+                CLS_BookStructure_BAL.AddColumn(columns, "importClient", "Importar Clientes", "SINO");
+                CLS_BookStructure_BAL.AddColumn(columns, "importProduct", "Importar Productos", "SINO");
+                CLS_BookStructure_BAL.AddColumn(columns, "importSupplier", "Importar Proveedores", "SINO");
+                CLS_BookStructure_BAL.AddColumn(columns, "importSupplierProduct", "Importar Productos de Proveedor", "SINO");
+                CLS_BookStructure_BAL.AddColumn(columns, "importTrabajador", "Importar Trabajadores", "SINO");
+                CLS_BookStructure_BAL.AddColumn(columns, "importTrabajadorProduct", "Importar Conceptos de Trabajador", "SINO");
+                CLS_BookStructure_BAL.AddColumn(columns, "MostrarImpuestos", "Mostrar Impuestos", "SINO");
+                CLS_BookStructure_BAL.AddColumn(columns, "MostrarImpuestosSum", "Mostrar Suma de Impuestos", "SINO");
+                CLS_BookStructure_BAL.AddColumn(columns, "MostrarImpuestosDet", "Mostrar Detalle de Impuestos", "SINO");
+                CLS_BookStructure_BAL.AddColumn(columns, "ContrasenaSAT", "Contraseña SAT", "CLAVE");
+                CLS_BookStructure_BAL.AddColumn(columns, "FormatOutputName", "Formato de Nombre de Salida", "TEXTO");
+                CLS_BookStructure_BAL.AddColumn(columns, "ImportarEspirit", "Importar Espirit", "SINO");
+                CLS_BookStructure_BAL.AddColumn(columns, "IDProyEspirit", "Proyecto Espirit", "TEXTO");
+                CLS_BookStructure_BAL.AddColumn(columns, "IntervalDays", "Dias por Intervalo", "NUMERO");
+                CLS_BookStructure_BAL.AddColumn(columns, "TryMonth", "Intentar por Mes", "SINO");
+                CLS_BookStructure_BAL.AddColumn(columns, "PartDay1", "Particion del Dia 1", "NUMERO");
+                CLS_BookStructure_BAL.AddColumn(columns, "PartDay2", "Particion del Dia 2", "NUMERO");
 
-                CLS_Template oTemplateStructure = new CLS_Template();
-                oTemplateStructure.Description = oBookInfo.Name;
-                oTemplateStructure.Fields = columns;
-                oTemplateStructure.Version = TemplateVersion;
-
-                return new CLS_BookStructure(_AssemblyName, oBookInfo, BookDescription, oTemplateStructure);
+                return CLS_BookStructure_BAL.GetBookStructure(_AssemblyName, CLS_GeneralConfig_DAL.BookName, "Configuracion General",
+                    "Book para almacenar la configuracion general.", TemplateVersion, columns);
             }
             catch (Exception ex)
             {
@@ -128,27 +111,6 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
             }
         }
 
-        /// <summary>
-        /// Agrega un campo de encabezado debajo del anterior.
-        /// </summary>
-        private static void AddColumn(CLS_Template_Field_Collection columns, String FieldName, String Description, String FieldType)
-        {
-            CLS_Template_Fields column = new CLS_Template_Fields();
-            column.Coord_X = 5;
-            column.Coord_Y = 5 + columns.Count * 20;
-            column.Description = Description;
-            column.Documentation = Description;
-            column.FieldName = FieldName;
-            column.FieldType = FieldType;
-            column.isMandatory = false;
-            column.Length = FieldType == "TEXTO" || FieldType == "CLAVE" ? 500 : 10;
-            column.Letter = "";
-            column.Read_Only = false;
-            column.SectionType = 'E';
-            column.TabIndex = columns.Count * 5;
-            column.Width = FieldType == "TEXTO" ? 400 : 112;
-            columns.Add(column);
-        }
         #endregion
     }
 }

@@ -26,32 +26,41 @@ namespace LORVAVEX.Stubs
         public static object ExecuteScalar(string sql, string connectionString) { return ExecuteScalar(sql, connectionString, 0); }
         public static int ExecuteNonQuery(string sql, string connectionString) { return ExecuteNonQuery(sql, connectionString, 0); }
 
-        public static object ExecuteScalar(string sql, string connectionString, int timeout)
-        {
-            DataTable table = Query(sql, connectionString, null);
-            return table.Rows.Count > 0 && table.Columns.Count > 0 ? table.Rows[0][0] : null;
-        }
-
-        public static int ExecuteNonQuery(string sql, string connectionString, int timeout)
+        /// <summary>Forms with parameter values, keyed by their names ("@Id").</summary>
+        public static DataTable ExecuteDatatable(string sql, string connectionString, Hashtable parameters) { return Query(sql, connectionString, Values(parameters)); }
+        public static int ExecuteNonQuery(string sql, string connectionString, Hashtable parameters)
         {
             using (SqliteConnection connection = Open(connectionString))
             {
                 int changed = 0;
-                foreach (SqliteCommand command in TSql.Commands(connection, sql, null))
+                foreach (SqliteCommand command in TSql.Commands(connection, sql, Values(parameters)))
                     using (command)
                         changed += command.ExecuteNonQuery();
                 return changed;
             }
         }
 
-        /// <summary>Runs a stored procedure of the procedure store; the keys are its parameter names.</summary>
-        public static DataTable GetTableFromStoredProcedure(string name, Hashtable parameters, string connectionString)
+        static Dictionary<string, object> Values(Hashtable parameters)
         {
             Dictionary<string, object> values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
             foreach (DictionaryEntry entry in parameters)
                 values[entry.Key.ToString().TrimStart('@')] = entry.Value;
+            return values;
+        }
+
+        public static object ExecuteScalar(string sql, string connectionString, int timeout)
+        {
+            DataTable table = Query(sql, connectionString, null);
+            return table.Rows.Count > 0 && table.Columns.Count > 0 ? table.Rows[0][0] : null;
+        }
+
+        public static int ExecuteNonQuery(string sql, string connectionString, int timeout) { return ExecuteNonQuery(sql, connectionString, new Hashtable()); }
+
+        /// <summary>Runs a stored procedure of the procedure store; the keys are its parameter names.</summary>
+        public static DataTable GetTableFromStoredProcedure(string name, Hashtable parameters, string connectionString)
+        {
             using (SqliteConnection connection = Open(connectionString))
-                return Run(TSql.Procedure(connection, name, values));
+                return Run(TSql.Procedure(connection, name, Values(parameters)));
         }
 
         /// <summary>Runs a batch with the given parameter values and returns its first result set.</summary>

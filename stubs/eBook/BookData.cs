@@ -90,9 +90,14 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer
     /// <summary>Writes rows into a book: NUM_DOC is the book's next folio, detail lines are numbered CONT_DET.</summary>
     public static class Functions
     {
-        public static string GetHeaderTableName(string bookName, string connectionString)
+        public static string GetHeaderTableName(string bookName, string connectionString = null)
         {
-            return new CLS_MAESTRA { ConnectionString = connectionString }.GetHeaderTableName(bookName);
+            return new CLS_MAESTRA { ConnectionString = connectionString ?? LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString }.GetHeaderTableName(bookName);
+        }
+
+        public static int UpdateinBook(string bookName, List<CLS_FieldValues> header, List<List<CLS_FieldValues>> detail, int id)
+        {
+            return UpdateinBook(bookName, header, detail, id, LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString);
         }
 
         public static int InsertinBook(string bookName, List<CLS_FieldValues> header, List<List<CLS_FieldValues>> detail, string connectionString)

@@ -136,7 +136,7 @@ namespace LORVAVEX.Stubs
                 else
                     Execute(connection, "update __books set DetailTableName = coalesce(DetailTableName, @p1) where Name = @p0", book.Name, detail);
                 book.Id = (int)Scalar(connection, "select Id from __books where Name = @p0", book.Name);
-                Table(connection, header, "NUM_DOC int primary key, CVE_BLOQ nvarchar, FHA_ALTA datetime, FHA_CAMBIO datetime, USUARIO nvarchar", fields.Where(f => f.SectionType != 'D'));
+                Table(connection, header, "NUM_DOC int primary key, CVE_BLOQ nvarchar, FHA_ALTA datetime, FHA_CAMBIO datetime, USUARIO nvarchar, NUMDOCPADRE int, BLQPADRE int, CONT_ENC int", fields.Where(f => f.SectionType != 'D'));
                 if (detail != null)
                     Table(connection, detail, "NUM_DOC int, CONT_DET int, CVE_BLOQ nvarchar, FHA_ALTA datetime, FHA_CAMBIO datetime, USUARIO nvarchar", detailFields);
                 return created;
