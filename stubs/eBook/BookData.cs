@@ -43,6 +43,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer
                 case LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer.ModEnums.FieldType.stInteger:
                 case LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer.ModEnums.FieldType.Moneda:
                 case LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer.ModEnums.FieldType.Boolean:
+                case LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer.ModEnums.FieldType.@bool:
                     if (string.IsNullOrWhiteSpace(Value)) return null;
                     bool flag;
                     if (bool.TryParse(Value, out flag)) return flag ? 1 : 0;
@@ -62,7 +63,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer
         {
             Caracteres, Character, cText, cTextCypher, FftString, FftCode, stVarchar, varchar,
             Fecha, Date, DateTime, stDatetime, datetime,
-            FftNumeric, Integer, cInteger, stInteger, Moneda, Boolean
+            FftNumeric, Integer, cInteger, stInteger, Moneda, Boolean, @bool
         }
     }
 
