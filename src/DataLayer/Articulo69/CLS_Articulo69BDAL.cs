@@ -486,10 +486,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Articulo69
                     // Deletion is soft: the sign of NUM_DOC is flipped, so id 12 becomes -12.
                     // Every reader filters on num_doc>0, so the row disappears from all lists
                     // while staying in the table.
-                    string sSQL = string.Format("UPDATE {0} SET NUM_DOC = (NUM_DOC * -1) WHERE NUM_DOC = {1};", HeaderTableName, id);
-                    // The UPDATE returns no result set, so ExecuteScalar gives null and
-                    // Convert.ToInt32 turns it into 0. This return value does not report how many
-                    // rows changed.
+                    string sSQL = string.Format("UPDATE {0} SET NUM_DOC = (NUM_DOC * -1) WHERE NUM_DOC = {1}; SELECT @@RowCount", HeaderTableName, id);
                     return Convert.ToInt32(SqlHelper.ExecuteScalar(sSQL, ConnectionString));
                 }
                 // int.MinValue signals that the book has no registered table.
@@ -760,9 +757,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Articulo69
                 List<CLS_EstatusInvestigacionInfo> listaInvestigacionInfo = new List<CLS_EstatusInvestigacionInfo>();
                 if (!string.IsNullOrEmpty(HeaderTableName))
                 {
-                    string sSQL = string.Format("UPDATE {0} SET EstatusInvestigacion = '{1}' WHERE NUM_DOC in ({2});", HeaderTableName, EscapeSql(Estatus), ToIdList(ListaID));
-                    // As in Delete, an UPDATE yields no scalar, so this returns 0 whatever the
-                    // number of rows affected.
+                    string sSQL = string.Format("UPDATE {0} SET EstatusInvestigacion = '{1}' WHERE NUM_DOC in ({2}); SELECT @@RowCount", HeaderTableName, EscapeSql(Estatus), ToIdList(ListaID));
                     return Convert.ToInt32(SqlHelper.ExecuteScalar(sSQL, ConnectionString));
                }
                 return -1;

@@ -480,12 +480,9 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Articulo69
 
                 if (!string.IsNullOrEmpty(HeaderTableName))
                 {
-                    string stSQLQry = string.Format("UPDATE {0} SET NUM_DOC = (NUM_DOC * -1) WHERE NUM_DOC = {1};", 
+                    string stSQLQry = string.Format("UPDATE {0} SET NUM_DOC = (NUM_DOC * -1) WHERE NUM_DOC = {1}; SELECT @@RowCount", 
                     HeaderTableName,
                     id);
-                   // An UPDATE returns no result set, so the scalar is usually null and
-                   // Convert.ToInt32(null) gives 0. The return value does not report affected
-                   // rows.
                    return Convert.ToInt32(SqlHelper.ExecuteScalar(stSQLQry, ConnectionString));
                 }
                 return int.MinValue;
@@ -705,12 +702,10 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Articulo69
                 {
                     // The status is set on the given document numbers, not on every row of the
                     // same RFC, so older rows of that RFC keep their previous status.
-                    string stSQLQry = string.Format("UPDATE {0} SET EstatusInvestigacion = '{1}' WHERE NUM_DOC in ({2});",
+                    string stSQLQry = string.Format("UPDATE {0} SET EstatusInvestigacion = '{1}' WHERE NUM_DOC in ({2}); SELECT @@RowCount",
                     stHeaderTableName,
                     EscapeSql(Estatus),
                     ToSqlIntegerList(ListaID));
-                    // As in Delete, an UPDATE yields no scalar, so this result is normally 0 and
-                    // does not give the affected row count.
                     return Convert.ToInt32(SqlHelper.ExecuteScalar(stSQLQry, ConnectionString));
                    
                 }
