@@ -62,7 +62,7 @@ namespace AuditaNET.Core.Tests
                 int second = Insert69("BBB010101BBB", "FIRMES");
 
                 CLS_Articulo69DAL dal = new CLS_Articulo69DAL();
-                dal.CambiarEstatusInvestigacion(second.ToString(), "En Investigacion");
+                Assert.Equal(1, dal.CambiarEstatusInvestigacion(second.ToString(), "En Investigacion"));
                 Assert.Equal("Sin Investigar", dal.GetEntityObject(first).EstatusInvestigacion);
                 Assert.Equal("En Investigacion", dal.GetEntityObject(second).EstatusInvestigacion);
             }
