@@ -137,6 +137,8 @@ namespace LORVAVEX.Stubs
             sql = Regex.Replace(sql, @"\bIF\s+(NOT\s+)?EXISTS\s*(\((?>[^()]+|\((?<d>)|\)(?<-d>))*(?(d)(?!))\))\s*BEGIN\s+SELECT\s+(\w+)\s+END\s+ELSE\s+BEGIN\s+SELECT\s+(\w+)\s+END",
                 m => "SELECT CASE WHEN " + m.Groups[1].Value + "EXISTS " + m.Groups[2].Value + " THEN " + m.Groups[3].Value + " ELSE " + m.Groups[4].Value + " END", I);
             sql = Regex.Replace(sql, @"\bIF\s+NOT\s+EXISTS\s*\(\s*SELECT\s+\w+\s+FROM\s+sysindexes\s+WHERE\s+name\s*=\s*'[^']*'\s*\)\s*create\s+(unique\s+)?index\b", ";create $1index if not exists", I);
+            sql = Regex.Replace(sql, @"\bIF\s+NOT\s+EXISTS\s*\(\s*SELECT\s+\*\s+FROM\s+sysobjects\s+WHERE\s+name\s*=\s*'([^']*)'\s*\)\s*create\s+table\s+\[?\1\]?(?=[\s(])", ";create table if not exists [$1]", I);
+            sql = Regex.Replace(sql, @"\bint\s+identity\s*\(\s*1\s*,\s*1\s*\)\s+primary\s+key\b", "integer primary key", I);
             return Top(sql);
         }
 

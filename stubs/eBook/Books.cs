@@ -38,6 +38,8 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
         public int Length { get; set; }
         public int TabIndex { get; set; }
         public int Width { get; set; }
+        public int BaseField { get; set; }
+        public bool ActualizaChecka { get; set; }
         public string Description { get; set; }
         public string Documentation { get; set; }
         public string FieldName { get; set; }
@@ -73,6 +75,18 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
         public CLS_BookInfo BookInfo { get; set; }
         public string Description { get; set; }
         public CLS_Template Template { get; set; }
+    }
+
+    /// <summary>The books of the catalogue.</summary>
+    public class CLS_Book
+    {
+        /// <summary>The id of the book with the name, or 0 when there is none.</summary>
+        public int GetId(string bookName)
+        {
+            using (SqliteConnection connection = SqliteDb.Open(LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString))
+                return Books.Scalar(connection, "select count(*) from sqlite_master where name = '__books'") == 0 ? 0
+                    : (int)Books.Scalar(connection, "select Id from __books where Name = @p0", bookName);
+        }
     }
 
     /// <summary>The base of a plug-in: the platform asks it for its identity and books, then installs it.</summary>
