@@ -136,6 +136,14 @@ namespace LORVAVEX.MINETRA.Satelites.Facturak.Entity
         public decimal Iva { get; set; }
         public decimal Total { get; set; }
         public List<CLS_gComprobanteDetalleInfo> Detalle { get; set; } = new List<CLS_gComprobanteDetalleInfo>();
+
+        /// <summary>The columns that join a voucher to its master record.</summary>
+        public class FieldNames
+        {
+            public virtual string Id { get { return "NUM_DOC"; } }
+            public virtual string IdgMaestra { get { return "IdgMaestra"; } }
+            public virtual string UUID { get { return "UUID"; } }
+        }
     }
 
     /// <summary>One concept line of a voucher with its transferred and withheld tax.</summary>

@@ -87,6 +87,8 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
                 return Books.Scalar(connection, "select count(*) from sqlite_master where name = '__books'") == 0 ? 0
                     : (int)Books.Scalar(connection, "select Id from __books where Name = @p0", bookName);
         }
+
+        public int GetBookId(string bookName) { return GetId(bookName); }
     }
 
     /// <summary>The base of a plug-in: the platform asks it for its identity and books, then installs it.</summary>

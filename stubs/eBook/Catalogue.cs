@@ -1,6 +1,6 @@
 // Stand-in part: how the platform keeps its catalogue objects (subsets, e-mail templates, ...).
 // Each type is one table "__<type name>" in the same SQLite database; a row holds the object's
-// simple public properties (text, numbers, flags, dates, enums), a column each, added when
+// simple public properties (text, numbers, flags, dates, enums, bytes), a column each, added when
 // missing. "Id" is the row id.
 using System;
 using System.Collections.Generic;
@@ -18,7 +18,7 @@ namespace LORVAVEX.Stubs
         static IEnumerable<PropertyInfo> Properties(Type type)
         {
             return type.GetProperties().Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0
-                && (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string) || p.PropertyType == typeof(decimal) || p.PropertyType == typeof(DateTime)));
+                && (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string) || p.PropertyType == typeof(decimal) || p.PropertyType == typeof(DateTime) || p.PropertyType == typeof(byte[])));
         }
 
         static object Stored(object value)

@@ -1,0 +1,102 @@
+// Stand-in for the platform's report catalogue: reports with their prompts, help tables, OLAP
+// cubes and file attachments, kept as catalogue rows (Catalogue.cs).
+using System;
+using System.Collections.Generic;
+using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
+using LORVAVEX.Stubs;
+
+namespace LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects
+{
+    public class CLS_ReportInfo
+    {
+        public enum eReportType { Query, Procedural, Crystal }
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public string SQLStatement { get; set; }
+        public eReportType ReportType { get; set; }
+    }
+
+    public class CLS_ReportQuestionInfo
+    {
+        public int Id { get; set; }
+        public string FilterName { get; set; }
+        public string FilterPrompt { get; set; }
+        public string FieldType { get; set; }
+        public string CompareOperator { get; set; }
+        public bool Obligatorio { get; set; }
+        public int HelpId { get; set; }
+    }
+
+    /// <summary>A help table: a lookup over two fields of a book's table.</summary>
+    public class CLS_TabEstInfo
+    {
+        public int Id { get; set; }
+        public string Code { get; set; }
+        public string Description { get; set; }
+        public string TableName { get; set; }
+        public string Field1 { get; set; }
+        public string Field2 { get; set; }
+        public string Header1 { get; set; }
+        public string Header2 { get; set; }
+    }
+
+    public class CLS_OLAPCubeInfo
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public int ReportSourceId { get; set; }
+        public bool AllowExportExcel { get; set; }
+        public bool AllowPrintPreview { get; set; }
+    }
+
+    public class CLS_FileAttachInfo
+    {
+        public int Id { get; set; }
+        public string ProgramSec { get; set; }
+        public int IdSec { get; set; }
+        public string FileName { get; set; }
+        public string ContentType { get; set; }
+        public DateTime AttachDate { get; set; }
+        public byte[] FileData { get; set; }
+    }
+}
+
+namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
+{
+    public class CLS_ReportBAL
+    {
+        /// <summary>The report with the name, or null.</summary>
+        public CLS_ReportInfo GetReport(string name) { return Catalogue.Find<CLS_ReportInfo>("Name", name); }
+
+        /// <summary>Saves the report (by name) and replaces its prompts; returns its id.</summary>
+        public int Save(CLS_ReportInfo info, List<CLS_ReportQuestionInfo> questions)
+        {
+            info.Id = Catalogue.Save(info, "Name");
+            Catalogue.Delete(typeof(CLS_ReportQuestionInfo), "ReportId", info.Id);
+            foreach (CLS_ReportQuestionInfo question in questions ?? new List<CLS_ReportQuestionInfo>())
+                question.Id = Catalogue.Save(question, null, "ReportId", info.Id);
+            return info.Id;
+        }
+    }
+
+    public class CLS_HELP
+    {
+        /// <summary>The help tables with the description of the example.</summary>
+        public List<CLS_TabEstInfo> FindBy(CLS_TabEstInfo example) { return Catalogue.FindAll<CLS_TabEstInfo>("Description", example.Description); }
+        public int Insert(CLS_TabEstInfo info) { return Catalogue.Save(info, null); }
+    }
+
+    public class CLS_OLAPCube
+    {
+        public List<CLS_OLAPCubeInfo> FindBy(CLS_OLAPCubeInfo example) { return Catalogue.FindAll<CLS_OLAPCubeInfo>("Name", example.Name); }
+        public int Save(CLS_OLAPCubeInfo info) { return Catalogue.Save(info, "Name"); }
+    }
+
+    public class CLS_FileAttach
+    {
+        public string ConnectionString { get; set; }
+        public int Save(CLS_FileAttachInfo info) { return Catalogue.Save(info, null); }
+    }
+}
