@@ -6,3 +6,5 @@ namespace LORVAVEX.PROCNASA.Logger.Class { internal class Namespace { } }
 namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects { internal class Namespace { } }
 namespace LORVAVEX.MINETRA.CoreFoundation.Common.Security.Functions { internal class Namespace { } }
 namespace LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.Satelites.EasyDocument { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.Satelites.Peoplesoft.DataLayer { internal class Namespace { } }
