@@ -157,6 +157,73 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
         /// </summary>
         private void InsertPagos(List<CLS_PagoSATInfo> Pagos, int IdMaestra)
         {
+            foreach (CLS_PagoSATInfo Pago in Pagos)
+            {
+                List<CLS_FieldValues> Fields = new List<CLS_FieldValues>();
+                Add(Fields, "OperacionIdSAT", IdMaestra);
+                Fields.Add(new CLS_FieldValues("FechaPagoSAT", Pago.FechaPago, ModEnums.FieldType.DateTime));
+                Add(Fields, "FormaDePagoPSAT", Pago.FormaDePagoP);
+                Add(Fields, "MonedaPSAT", Pago.MonedaP);
+                Add(Fields, "TipoCambioPSAT", Pago.TipoCambioP);
+                Add(Fields, "MontoSAT", Pago.Monto);
+                Add(Fields, "NumOperacionSAT", Pago.NumOperacion);
+                Add(Fields, "RfcEmisorCtaOrdSAT", Pago.RfcEmisorCtaOrd);
+                Add(Fields, "NomBancoOrdExtSAT", Pago.NomBancoOrdExt);
+                Add(Fields, "CtaOrdenanteSAT", Pago.CtaOrdenante);
+                Add(Fields, "RfcEmisorCtaBenSAT", Pago.RfcEmisorCtaBen);
+                Add(Fields, "CtaBeneficiarioSAT", Pago.CtaBeneficiario);
+                Add(Fields, "TipoCadPagoSAT", Pago.TipoCadPago);
+                Add(Fields, "CertPagoSAT", Pago.CertPago);
+                Add(Fields, "CadPagoSAT", Pago.CadPago);
+                Add(Fields, "SelloPagoSAT", Pago.SelloPago);
+                Add(Fields, "RFCSAT", Pago.RFC);
+                int IdPago = Functions.InsertinBook("ComplementosPagosPagoSAT", Fields, null, ConnectionString);
+
+                foreach (CLS_DoctoRelacionado Docto in Pago.Documentos ?? new List<CLS_DoctoRelacionado>())
+                {
+                    Fields = new List<CLS_FieldValues>();
+                    Add(Fields, "OperacionIdSAT", IdPago);
+                    Add(Fields, "IdDocumentoSAT", Docto.IdDocumento);
+                    Add(Fields, "SerieSAT", Docto.Serie);
+                    Add(Fields, "FolioSAT", Docto.Folio);
+                    Add(Fields, "MonedaDRSAT", Docto.MonedaDR);
+                    Add(Fields, "TipoCambioDRSAT", Docto.TipoCambioDR);
+                    Add(Fields, "MetodoDePagoDRSAT", Docto.MetodoDePagoDR);
+                    Add(Fields, "NumParcialidadSAT", Docto.NumParcialidad);
+                    Add(Fields, "ImpSaldoAntSAT", Docto.ImpSaldoAnt);
+                    Add(Fields, "ImpPagadoSAT", Docto.ImpPagado);
+                    Add(Fields, "ImpSaldoInsolutoSAT", Docto.ImpSaldoInsoluto);
+                    Functions.InsertinBook("ComplementosPagosDoctoRelacionadoSAT", Fields, null, ConnectionString);
+                }
+
+                foreach (CLS_Impuestos Impuestos in Pago.Impuestos ?? new List<CLS_Impuestos>())
+                {
+                    Fields = new List<CLS_FieldValues>();
+                    Add(Fields, "OperacionIdSAT", IdPago);
+                    Add(Fields, "TotalImpuestosRetenidosSAT", Impuestos.TotalImpuestosRetenidos);
+                    Add(Fields, "TotalImpuestosTrasladadosSAT", Impuestos.TotalImpuestosTrasladados);
+                    int IdImpuestos = Functions.InsertinBook("ComplementosPagosImpuestosSAT", Fields, null, ConnectionString);
+
+                    foreach (CLS_Traslado Traslado in Impuestos.Traslados ?? new List<CLS_Traslado>())
+                    {
+                        Fields = new List<CLS_FieldValues>();
+                        Add(Fields, "OperacionIdSAT", IdImpuestos);
+                        Add(Fields, "ImpuestoSAT", Traslado.Impuesto);
+                        Add(Fields, "ImporteSAT", Traslado.Importe);
+                        Add(Fields, "TipoFactorSAT", Traslado.TipoFactor);
+                        Add(Fields, "TasaOCuotaSAT", Traslado.TasaOCuota);
+                        Functions.InsertinBook("ComplementosPagosTrasladoSAT", Fields, null, ConnectionString);
+                    }
+                    foreach (CLS_Retencion Retencion in Impuestos.Retenciones ?? new List<CLS_Retencion>())
+                    {
+                        Fields = new List<CLS_FieldValues>();
+                        Add(Fields, "OperacionIdSAT", IdImpuestos);
+                        Add(Fields, "ImpuestoSAT", Retencion.Impuesto);
+                        Add(Fields, "ImporteSAT", Retencion.Importe);
+                        Functions.InsertinBook("ComplementosPagosRetencionSAT", Fields, null, ConnectionString);
+                    }
+                }
+            }
         }
 
         /// <summary>
