@@ -6,3 +6,4 @@ namespace LORVAVEX.PROCNASA.Logger.Class { internal class Namespace { } }
 namespace LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects { internal class Namespace { } }
 namespace LORVAVEX.MINETRA.CoreFoundation.Common.Security.Functions { internal class Namespace { } }
 namespace LORVAVEX.MINETRA.CoreFoundation.eBook.DataLayer { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.Satelites.Facturak.Data { internal class Namespace { } }

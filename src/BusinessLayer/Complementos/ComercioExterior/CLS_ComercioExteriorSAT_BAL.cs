@@ -2,11 +2,11 @@ using Data = LORVAVEX.MINETRA.Satelites.Facturak.Data;
 using Entity = LORVAVEX.MINETRA.Satelites.Facturak.Entity;
 using BAL = LORVAVEX.MINETRA.Satelites.Facturak.BusinessLayer;
 
-using DataLayer = LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Complementos.ComercioExterior;
-using EntityObjects = LORVAVEX.MINETRA.Satelites.AuditaNET.Core.EntityObjects.Complementos.ComercioExterior;
-
 namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer.Complementos.ComercioExterior
 {
+    using DataLayer = LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Complementos.ComercioExterior;
+    using EntityObjects = LORVAVEX.MINETRA.Satelites.AuditaNET.Core.EntityObjects.Complementos.ComercioExterior;
+
     public class CLS_ComercioExteriorSAT_BAL : BAL.Guardata.CLS_gComercioExteriorBAL
     {
         public CLS_ComercioExteriorSAT_BAL()
