@@ -11,6 +11,7 @@ using LORVAVEX.MINETRA.Satelites.Facturak.Data;
 using LORVAVEX.MINETRA.Satelites.Facturak.Entity;
 using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.EntityObjects;
 using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.EntityObjects.Complementos.Pagos;
+using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.EntityObjects.Complementos.ComercioExterior;
 
 namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
 {
@@ -66,6 +67,45 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
             }
             InsertPagos(Pagos ?? new List<CLS_PagoSATInfo>(), IdMaestra);
             return IdMaestra;
+        }
+
+        /// <summary>
+        /// Agrega el CFDI a las tablas del lote (importacion masiva) con numeros locales, como
+        /// CLS_SATProcess_DAL.BuildDataSATBooks, que es quien arma los renglones; los contadores
+        /// regresan avanzados.
+        /// </summary>
+        public string Save3(CLS_gMaestraInfo gMaestraInfo, CLS_gComprobanteInfo gComprobanteInfo, List<CLS_ImpuestosTrasladosInfo> Traslados,
+            List<CLS_ImpuestosRetencionesInfo> Retenciones, ref DataTable dtGmaestrasat, ref DataTable dtComprobantesH, ref DataTable dtComprobantesD,
+            ref DataTable dtImpuestosTras, ref DataTable dtImpuestosRet, ref DataTable dtPagos, ref DataTable dtPagosDocs, ref DataTable dtPagosImpuestos,
+            ref DataTable dtPagosTraslados, ref DataTable dtPagosRetenciones, int maestra, int comprob, ref int idimptras, ref int idimpret, ref int idpago,
+            ref int idpagodoc, ref int idpagoimp, ref int idpagoimpret, ref int idpagoimptras, List<CLS_PagoSATInfo> Pagos)
+        {
+            SATProcess.CLS_SATProcess_DAL Lote = new SATProcess.CLS_SATProcess_DAL();
+            Lote.BooksList = new List<SATProcess.CLS_SATProcess_DAL.SATBooks>();
+            foreach (KeyValuePair<string, DataTable> Book in new Dictionary<string, DataTable>() {
+                { "gMaestraSat", dtGmaestrasat }, { "gComprobanteSATENC", dtComprobantesH }, { "gComprobanteSATDET", dtComprobantesD },
+                { "Aud_ImpuestosTraslados", dtImpuestosTras }, { "Aud_ImpuestosRetenciones", dtImpuestosRet }, { "ComplementosPagosPago", dtPagos },
+                { "ComplementosPagosDoctoRelacionado", dtPagosDocs }, { "ComplementosPagosImpuestos", dtPagosImpuestos },
+                { "ComplementosPagosTraslado", dtPagosTraslados }, { "ComplementosPagosRetencion", dtPagosRetenciones } })
+                Lote.BooksList.Add(new SATProcess.CLS_SATProcess_DAL.SATBooks() { BookName = Book.Key, DataContent = Book.Value });
+            Lote.IdMaestra = maestra;
+            Lote.IdComprobante = comprob;
+            Lote.IdImpuestoTras = idimptras;
+            Lote.IdImpuestoRet = idimpret;
+            Lote.IdPago = idpago;
+            Lote.IdPagoDocto = idpagodoc;
+            Lote.IdPagoImpuesto = idpagoimp;
+            Lote.IdPagoRet = idpagoimpret;
+            Lote.IdPagoTras = idpagoimptras;
+            string Error = Lote.BuildDataSATBooks(gMaestraInfo, gComprobanteInfo, Traslados, Retenciones, Pagos, new List<CLS_ComercioExteriorSATInfo>());
+            idimptras = Lote.IdImpuestoTras;
+            idimpret = Lote.IdImpuestoRet;
+            idpago = Lote.IdPago;
+            idpagodoc = Lote.IdPagoDocto;
+            idpagoimp = Lote.IdPagoImpuesto;
+            idpagoimpret = Lote.IdPagoRet;
+            idpagoimptras = Lote.IdPagoTras;
+            return Error;
         }
 
         private static void Add(List<CLS_FieldValues> Fields, string Column, object Value)
