@@ -7,7 +7,7 @@ using System.ComponentModel;
 
 using GLOBAL = LORVAVEX.EVRERA.GLOBAL;
 
-using SAT = LORVAVEX.MINETRA.CoreFoundation.Estuder.BusinessLayer;
+using SAT = LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer;
 using SATEntity = LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects;
 
 using BookBAL = LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer;

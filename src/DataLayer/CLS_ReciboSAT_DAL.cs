@@ -154,7 +154,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
             row["SerieSAT"] = Comprobante.serie;
             row["SucursalSAT"] = 1;
             row["MonedaSAT"] = Comprobante.Moneda;
-            row["TipodeCambioSAT"] = Comprobante.TipoCambio == null ? 0 : Convert.ToDecimal(Comprobante.TipoCambio);
+            row["TipodeCambioSAT"] = string.IsNullOrEmpty(Comprobante.TipoCambio) ? 0 : Convert.ToDecimal(Comprobante.TipoCambio);
             row["NoControlSAT"] = string.Empty;
             row["MetodoPagoSAT"] = Comprobante.metodoDePago;
             row["CondicionesDePagoSAT"] = Comprobante.condicionesDePago;
