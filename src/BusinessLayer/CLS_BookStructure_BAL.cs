@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 
 using LORVAVEX.PROCNASA.GLOBAL;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer;
@@ -53,6 +55,35 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
             oTemplateStructure.Version = TemplateVersion;
 
             return new CLS_BookStructure(_AssemblyName, oBookInfo, BookDescription, oTemplateStructure);
+        }
+
+        /// <summary>
+        /// Obtiene o crea el formato de impresion de un book: el reporte que lee un documento
+        /// (@NUM_DOC) con su detalle, cuando el book tiene. Regresa su Id.
+        /// </summary>
+        public static int GetOrCreateFormatPrint(String ReportName, String Description, String BookName, String ConnectionString)
+        {
+            CLS_ReportBAL reportBAL = new CLS_ReportBAL();
+            CLS_ReportInfo info = reportBAL.GetReport(ReportName);
+            if (info != null && info.Id > 0)
+                return info.Id;
+
+            CLS_MAESTRA maestra = new CLS_MAESTRA() { ConnectionString = ConnectionString };
+            String Detail = maestra.GetDetailTableName(BookName);
+            info = new CLS_ReportInfo();
+            info.Name = ReportName;
+            info.Description = Description;
+            info.ReportType = CLS_ReportInfo.eReportType.Query;
+            info.SQLStatement = String.IsNullOrEmpty(Detail)
+                ? String.Format("SELECT * FROM {0} WHERE NUM_DOC = @NUM_DOC", maestra.GetHeaderTableName(BookName))
+                : String.Format("SELECT E.*, D.* FROM {0} E LEFT JOIN {1} D ON D.NUM_DOC = E.NUM_DOC WHERE E.NUM_DOC = @NUM_DOC ORDER BY D.CONT_DET", maestra.GetHeaderTableName(BookName), Detail);
+            CLS_ReportQuestionInfo question = new CLS_ReportQuestionInfo();
+            question.FilterName = "@NUM_DOC";
+            question.FilterPrompt = "Documento";
+            question.FieldType = "NUMERO";
+            question.CompareOperator = "=";
+            question.Obligatorio = true;
+            return reportBAL.Save(info, new List<CLS_ReportQuestionInfo>() { question });
         }
     }
 }

@@ -1,9 +1,7 @@
 using System;
-using System.Collections.Generic;
 using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
 
 namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
 {
@@ -88,30 +86,11 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
         }
 
         /// <summary>
-        /// Obtiene o crea el formato de impresion del comprobante: el reporte que lee el
-        /// comprobante (@NUM_DOC) con sus conceptos. Regresa su Id.
+        /// Obtiene o crea el formato de impresion del comprobante con sus conceptos. Regresa su Id.
         /// </summary>
         public int GetOrCreateDefaultFormatPrint()
         {
-            CLS_ReportBAL reportBAL = new CLS_ReportBAL();
-            CLS_ReportInfo info = reportBAL.GetReport(FormatPrintName);
-            if (info != null && info.Id > 0)
-                return info.Id;
-
-            CLS_MAESTRA maestra = new CLS_MAESTRA() { ConnectionString = ConnectionString };
-            info = new CLS_ReportInfo();
-            info.Name = FormatPrintName;
-            info.Description = "Formato de impresion del comprobante SAT";
-            info.ReportType = CLS_ReportInfo.eReportType.Query;
-            info.SQLStatement = String.Format("SELECT E.*, D.* FROM {0} E LEFT JOIN {1} D ON D.NUM_DOC = E.NUM_DOC WHERE E.NUM_DOC = @NUM_DOC ORDER BY D.CONT_DET",
-                maestra.GetHeaderTableName(BookName), maestra.GetDetailTableName(BookName));
-            CLS_ReportQuestionInfo question = new CLS_ReportQuestionInfo();
-            question.FilterName = "@NUM_DOC";
-            question.FilterPrompt = "Comprobante";
-            question.FieldType = "NUMERO";
-            question.CompareOperator = "=";
-            question.Obligatorio = true;
-            return reportBAL.Save(info, new List<CLS_ReportQuestionInfo>() { question });
+            return CLS_BookStructure_BAL.GetOrCreateFormatPrint(FormatPrintName, "Formato de impresion del comprobante SAT", BookName, ConnectionString);
         }
 
         /// <summary>

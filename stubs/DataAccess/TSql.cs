@@ -139,6 +139,7 @@ namespace LORVAVEX.Stubs
             sql = Regex.Replace(sql, @"\bIF\s+NOT\s+EXISTS\s*\(\s*SELECT\s+\w+\s+FROM\s+sysindexes\s+WHERE\s+name\s*=\s*'[^']*'\s*\)\s*create\s+(unique\s+)?index\b", ";create $1index if not exists", I);
             sql = Regex.Replace(sql, @"\bIF\s+NOT\s+EXISTS\s*\(\s*SELECT\s+\*\s+FROM\s+sysobjects\s+WHERE\s+name\s*=\s*'([^']*)'\s*\)\s*create\s+table\s+\[?\1\]?(?=[\s(])", ";create table if not exists [$1]", I);
             sql = Regex.Replace(sql, @"\bint\s+identity\s*\(\s*1\s*,\s*1\s*\)\s+primary\s+key\b", "integer primary key", I);
+            sql = Regex.Replace(sql, @"\bUPDATE\s+(\[?\w+\]?)\s+SET\b[^;]*", m => Regex.Replace(m.Value, @"(?<![\w.])" + Regex.Escape(m.Groups[1].Value) + @"\.(\w+\s*=)", "$1"), IS);
             return Top(sql);
         }
 
