@@ -16,3 +16,4 @@ namespace CoreFoundation.eBook.EntityObjects { internal class Namespace { } }
 namespace CoreFoundation.eBook.DataLayer { internal class Namespace { } }
 namespace Facturak.BusinessLayer { internal class Namespace { } }
 namespace Facturak.EntityObjects.TarjetaizacionObjects { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.CoreFoundation.eBook { internal class Namespace { } }

@@ -25,6 +25,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects
         public string HeaderTableName { get; set; }
         public eStatus Status { get; set; }
         public bool IsForModule { get; set; }
+        public int TemplateId { get; set; }
     }
 }
 
@@ -50,16 +51,55 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
         public bool Read_Only { get; set; }
         public bool Hide { get; set; }
         public char SectionType { get; set; }
+        public string DisplayFormat { get; set; }
     }
 
-    public class CLS_Template_Field_Collection : List<CLS_Template_Fields> { }
+    public class CLS_Template_Field_Collection : List<CLS_Template_Fields>
+    {
+        public CLS_Template_Fields GetField(string fieldName, char sectionType)
+        {
+            return Find(f => string.Equals(f.FieldName, fieldName, StringComparison.OrdinalIgnoreCase) && f.SectionType == sectionType);
+        }
+    }
 
+    /// <summary>A book's form: its fields. Installing a book saves its template; a template is found by its description (the book's name) or id.</summary>
     public class CLS_Template
     {
+        public CLS_Template() { }
+        public CLS_Template(string description) { Load(Catalogue.Find<CLS_Template>("Description", description)); }
+        public CLS_Template(int id) { Load(Catalogue.Find<CLS_Template>("Id", id)); }
+
+        void Load(CLS_Template saved)
+        {
+            if (saved == null) return;
+            Id = saved.Id; Description = saved.Description; Version = saved.Version; BookId = saved.BookId; ParentTemplate = saved.ParentTemplate;
+            Fields.AddRange(Catalogue.FindAll<CLS_Template_Fields>(Owner, Id));
+        }
+
+        protected virtual string Owner { get { return "TemplateId"; } }
         public int Id { get; set; }
         public string Description { get; set; }
         public string Version { get; set; }
+        public int BookId { get; set; }
+        public int ParentTemplate { get; set; }
         public CLS_Template_Field_Collection Fields { get; set; } = new CLS_Template_Field_Collection();
+
+        /// <summary>Saves the template and replaces its fields; returns its id.</summary>
+        public virtual int Save()
+        {
+            Id = Catalogue.Save(this, "Id");
+            Catalogue.Delete(typeof(CLS_Template_Fields), Owner, Id);
+            foreach (CLS_Template_Fields field in Fields)
+                Catalogue.Save(field, null, Owner, Id);
+            return Id;
+        }
+    }
+
+    /// <summary>A view of a template (its ParentTemplate): the same fields, some hidden or reordered.</summary>
+    public class CLS_View : CLS_Template
+    {
+        public CLS_View() { }
+        protected override string Owner { get { return "ViewId"; } }
     }
 
     public class CLS_BookStructure
@@ -89,6 +129,16 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
         }
 
         public int GetBookId(string bookName) { return GetId(bookName); }
+
+        /// <summary>The book with its id and template id, or null.</summary>
+        public CLS_BookInfo GetBook(string bookName)
+        {
+            using (SqliteConnection connection = SqliteDb.Open(LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString))
+            {
+                int id = GetId(bookName);
+                return id == 0 ? null : new CLS_BookInfo { Id = id, Name = bookName, TemplateId = (int)Books.Scalar(connection, "select ifnull(TemplateId, 0) from __books where Id = @p0", id) };
+            }
+        }
     }
 
     /// <summary>The base of a plug-in: the platform asks it for its identity and books, then installs it.</summary>
@@ -144,7 +194,7 @@ namespace LORVAVEX.Stubs
             string detail = detailFields.Count > 0 ? DetailTableName(header) : null;
             using (SqliteConnection connection = SqliteDb.Open(connectionString))
             {
-                Execute(connection, "create table if not exists __books (Id integer primary key, Name text unique collate nocase, Description text, HeaderTableName text, DetailTableName text, AssemblyName text, Status int, ActualFolio int, TemplateVersion text)", null);
+                Execute(connection, "create table if not exists __books (Id integer primary key, Name text unique collate nocase, Description text, HeaderTableName text, DetailTableName text, AssemblyName text, Status int, ActualFolio int, TemplateVersion text, TemplateId int)", null);
                 bool created = Scalar(connection, "select count(*) from __books where Name = @p0", book.Name) == 0;
                 if (created)
                     Execute(connection, "insert into __books (Name, Description, HeaderTableName, DetailTableName, AssemblyName, Status, ActualFolio, TemplateVersion) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7)",
@@ -152,6 +202,11 @@ namespace LORVAVEX.Stubs
                 else
                     Execute(connection, "update __books set DetailTableName = coalesce(DetailTableName, @p1) where Name = @p0", book.Name, detail);
                 book.Id = (int)Scalar(connection, "select Id from __books where Name = @p0", book.Name);
+                if (created && structure.Template != null)
+                {
+                    structure.Template.BookId = book.Id;
+                    Execute(connection, "update __books set TemplateId = @p1 where Id = @p0", book.Id, structure.Template.Save());
+                }
                 Table(connection, header, "NUM_DOC int primary key, CVE_BLOQ nvarchar, FHA_ALTA datetime, FHA_CAMBIO datetime, USUARIO nvarchar, NUMDOCPADRE int, BLQPADRE int, CONT_ENC int", fields.Where(f => f.SectionType != 'D'));
                 if (detail != null)
                     Table(connection, detail, "NUM_DOC int, CONT_DET int, CVE_BLOQ nvarchar, FHA_ALTA datetime, FHA_CAMBIO datetime, USUARIO nvarchar", detailFields);

@@ -68,7 +68,15 @@ namespace LORVAVEX.Stubs
                     return (int)id;
                 }
                 Books.Execute(connection, "insert into [" + table + "] (" + string.Join(", ", columns.Select(c => "[" + c + "]")) + ") values (" + string.Join(", ", columns.Select((c, i) => "@p" + i)) + ")", values.ToArray());
-                return (int)Books.Scalar(connection, "select last_insert_rowid()");
+                int newId = (int)Books.Scalar(connection, "select last_insert_rowid()");
+                PropertyInfo keyProperty = key == null ? null : type.GetProperty(key);
+                if (keyProperty != null && keyProperty.PropertyType == typeof(int) && key != "Id")
+                {
+                    // An int key other than Id is the object's id: it takes the row id.
+                    Books.Execute(connection, "update [" + table + "] set [" + key + "] = @p0 where Id = @p0", newId);
+                    keyProperty.SetValue(item, newId, null);
+                }
+                return newId;
             }
         }
 

@@ -9,8 +9,10 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects
 {
     public class CLS_ReportInfo
     {
-        public enum eReportType { Query, Procedural, Crystal }
+        public enum eReportType { Query, Procedural, crystal, SQL, Custom, SQLStatement }
         public int Id { get; set; }
+        /// <summary>Whether the plug-in's install (re)writes the report: true until a saved report says otherwise.</summary>
+        public bool ActualizarPorChk { get; set; } = true;
         public string Name { get; set; }
         public string Description { get; set; }
         public string SQLStatement { get; set; }
@@ -26,6 +28,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects
         public string CompareOperator { get; set; }
         public bool Obligatorio { get; set; }
         public int HelpId { get; set; }
+        public string DefaultValue { get; set; }
     }
 
     /// <summary>A help table: a lookup over two fields of a book's table.</summary>
@@ -70,23 +73,33 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
         /// <summary>The report with the name, or null.</summary>
         public CLS_ReportInfo GetReport(string name) { return Catalogue.Find<CLS_ReportInfo>("Name", name); }
 
-        /// <summary>Saves the report (by name) and replaces its prompts; returns its id.</summary>
+        public int Save(CLS_ReportInfo info) { return Save(info, null); }
+
+        /// <summary>Saves the report (by name) and, when given, replaces its prompts; returns its id.</summary>
         public int Save(CLS_ReportInfo info, List<CLS_ReportQuestionInfo> questions)
         {
             info.Id = Catalogue.Save(info, "Name");
+            if (questions == null)
+                return info.Id;
             Catalogue.Delete(typeof(CLS_ReportQuestionInfo), "ReportId", info.Id);
-            foreach (CLS_ReportQuestionInfo question in questions ?? new List<CLS_ReportQuestionInfo>())
+            foreach (CLS_ReportQuestionInfo question in questions)
                 question.Id = Catalogue.Save(question, null, "ReportId", info.Id);
             return info.Id;
         }
     }
 
-    public class CLS_HELP
+    /// <summary>A table of the platform's help lookups.</summary>
+    public class CLS_TAB_EST
     {
         /// <summary>The help tables with the description of the example.</summary>
         public List<CLS_TabEstInfo> FindBy(CLS_TabEstInfo example) { return Catalogue.FindAll<CLS_TabEstInfo>("Description", example.Description); }
         public int Insert(CLS_TabEstInfo info) { return Catalogue.Save(info, null); }
     }
+
+    public class CLS_HELP : CLS_TAB_EST
+    {
+    }
+
 
     public class CLS_OLAPCube
     {
@@ -98,5 +111,13 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
     {
         public string ConnectionString { get; set; }
         public int Save(CLS_FileAttachInfo info) { return Catalogue.Save(info, null); }
+
+        /// <summary>The newest file attached to the record (program section and id); with withData false, without its bytes.</summary>
+        public CLS_FileAttachInfo GetFileAttach(string programSec, int idSec, bool withData)
+        {
+            CLS_FileAttachInfo found = Catalogue.FindAll<CLS_FileAttachInfo>("ProgramSec", programSec).FindLast(f => f.IdSec == idSec);
+            if (found != null && !withData) found.FileData = null;
+            return found;
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks
 {
     public class CLS_SubsetInfo
     {
-        public enum eSubSetSourceType { Query }
+        public enum eSubSetSourceType { Query, ConsultaDinamica, Report }
         public int Id { get; set; }
         public string Code { get; set; }
         public string Title { get; set; }
@@ -21,6 +21,8 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks
         public bool DisplayEmailButton { get; set; }
         public bool DisplayExcelButton { get; set; }
         public bool DisplayPreviewButton { get; set; }
+        public bool AllowDelete { get; set; }
+        public bool MultiSelect { get; set; }
         public List<CLS_SubsetProcessInfo> Processes { get; set; }
     }
 
