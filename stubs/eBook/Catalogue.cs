@@ -80,16 +80,16 @@ namespace LORVAVEX.Stubs
             }
         }
 
-        /// <summary>The objects whose column holds the value (text compared without case), in the order saved.</summary>
+        /// <summary>The objects whose column holds the value (text compared without case), all when column is null, in the order saved.</summary>
         public static List<T> FindAll<T>(string column, object value) where T : new()
         {
             List<T> found = new List<T>();
             using (SqliteConnection connection = Open())
             {
                 List<string> columns = Books.Columns(connection, Table(typeof(T)));
-                if (!columns.Contains(column, StringComparer.OrdinalIgnoreCase))
+                if (columns.Count == 0 || column != null && !columns.Contains(column, StringComparer.OrdinalIgnoreCase))
                     return found;
-                using (SqliteCommand command = new SqliteCommand("select * from [" + Table(typeof(T)) + "] where [" + column + "] = @p0 collate nocase order by Id", connection))
+                using (SqliteCommand command = new SqliteCommand("select * from [" + Table(typeof(T)) + "]" + (column == null ? "" : " where [" + column + "] = @p0 collate nocase") + " order by Id", connection))
                 {
                     command.Parameters.AddWithValue("@p0", Stored(value));
                     using (SqliteDataReader reader = command.ExecuteReader())
