@@ -436,8 +436,8 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
             // The employee buttons are added only when an integrador was obtained.
             if (eintegradorEmployeeInfo != null)
             {
-                // The subset is looked up by its fixed code "eSubconjuntoEmployee".
-                CLS_SubsetInfo sbsInfo = new CLS_SubSet().GetSubSetConfiguration("eSubconjuntoEmployee");
+                // The subset is looked up by its fixed code "eTRABAJADORES", the one the integrador links.
+                CLS_SubsetInfo sbsInfo = new CLS_SubSet().GetSubSetConfiguration("eTRABAJADORES");
                 employeeBAL.AddButtonNominaToSubset(sbsInfo.Id);
                 employeeBAL.AddButtonEmployeeToIntegrador(eintegradorEmployeeInfo.Id);
             }
@@ -501,7 +501,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                 // integrador must already exist. verifyDefaultIntegrador, which runs earlier
                 // during setup, gets or creates one.
                 CLS_IntegradorConfigInfo IntegradorConfigInfo
-                    = IntegradorConfigBAL.GetEntityObject("eIntegradorEmployee");
+                    = IntegradorConfigBAL.GetEntityObject(m_DefaultIntegradorCode);
 
                 //Acciones del Menú principal
                 //N1
@@ -624,7 +624,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                     "Trabajadores",
                     String.Empty,
                     "INTEGRADOR",
-                    "eIntegradorEmployee",
+                    m_DefaultIntegradorCode,
                     String.Format("&USR &PASS {0}", IntegradorConfigInfo.Id.ToString()),
                     CLS_Image.ConvertImageToByteArray(Resources.Group, ImageFormat.Png),
                     String.Empty,
