@@ -1,0 +1,7 @@
+CREATE PROCEDURE [dbo].[RPT_USP_GetPercepcionesAuditaNET]
+	@gMaestraId INT
+AS
+SELECT d.Descripcion AS Concepto, d.Importe
+FROM gComprobanteSATENC e
+JOIN gComprobanteSATDET d ON d.NUM_DOC = e.NUM_DOC
+WHERE e.NUM_DOC > 0 AND e.IdgMaestraSAT = @gMaestraId

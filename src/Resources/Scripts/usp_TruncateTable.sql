@@ -1,0 +1,4 @@
+CREATE PROCEDURE [dbo].[usp_TruncateTable]
+	@TableName NVARCHAR(128)
+AS
+EXEC ('TRUNCATE TABLE [dbo].[' + @TableName + ']')
