@@ -325,6 +325,7 @@ namespace LORVAVEX.MINETRA.Satelites.Facturak.Business
             info.Subtotal = comprobante.subTotal;
             info.Descuento = comprobante.descuento;
             info.Total = comprobante.total;
+            info.Iva = comprobante.Impuestos.Traslados.Where(t => t.impuesto == cfdv3_2.ComprobanteImpuestosTrasladoImpuesto.IVA).Sum(t => t.importe);
             info.Detalle = comprobante.Conceptos.Select(c => new CLS_gComprobanteDetalleInfo
             {
                 Cantidad = c.cantidad, Unidad = c.unidad, NoIdentificacion = c.noIdentificacion, Descripcion = c.descripcion, valorUnitario = c.valorUnitario, Importe = c.importe
@@ -347,6 +348,7 @@ namespace LORVAVEX.MINETRA.Satelites.Facturak.Business
             info.Subtotal = comprobante.SubTotal;
             info.Descuento = comprobante.Descuento;
             info.Total = comprobante.Total;
+            info.Iva = comprobante.Impuestos.Traslados.Where(t => t.Impuesto == "002").Sum(t => t.Importe);
             info.Detalle = comprobante.Conceptos.Select(c => new CLS_gComprobanteDetalleInfo
             {
                 Cantidad = c.Cantidad, ClaveUnidad = c.ClaveUnidad, NoIdentificacion = c.NoIdentificacion, Descripcion = c.Descripcion, valorUnitario = c.ValorUnitario,
