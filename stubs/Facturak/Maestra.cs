@@ -160,7 +160,7 @@ namespace LORVAVEX.MINETRA.Satelites.Facturak.Data
 namespace LORVAVEX.MINETRA.Satelites.Facturak.Business
 {
     /// <summary>The master record's business layer.</summary>
-    public class CLS_gMaestraBAL
+    public partial class CLS_gMaestraBAL
     {
         public CLS_gMaestraDAL gMaestraDAL;
         public string ConnectionString { get; set; } = LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString;
