@@ -84,10 +84,10 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
         public int ParentTemplate { get; set; }
         public CLS_Template_Field_Collection Fields { get; set; } = new CLS_Template_Field_Collection();
 
-        /// <summary>Saves the template and replaces its fields; returns its id.</summary>
+        /// <summary>Saves the template (a view too is kept among the templates) and replaces its fields; returns its id.</summary>
         public virtual int Save()
         {
-            Id = Catalogue.Save(this, "Id");
+            Id = Catalogue.Save(new CLS_Template { Id = Id, Description = Description, Version = Version, BookId = BookId, ParentTemplate = ParentTemplate }, "Id");
             Catalogue.Delete(typeof(CLS_Template_Fields), Owner, Id);
             foreach (CLS_Template_Fields field in Fields)
                 Catalogue.Save(field, null, Owner, Id);

@@ -17,7 +17,7 @@ namespace AuditaNET.Core.Tests
     {
         static readonly string Folder = Path.Combine(Path.GetDirectoryName(typeof(ImportTests).Assembly.Location), "Cfdi");
 
-        static Database Install()
+        internal static Database Install()
         {
             Database db = new Database();
             CLS_ComplementosPagosSATBAL pagos = new CLS_ComplementosPagosSATBAL();
@@ -31,7 +31,7 @@ namespace AuditaNET.Core.Tests
             return db;
         }
 
-        static CLS_gMaestraInfo Import(string file)
+        internal static CLS_gMaestraInfo Import(string file)
         {
             CLS_gMaestraInfo info = new CLS_gMaestraInfo();
             CLS_BitacoraInfo log = null;
