@@ -385,11 +385,11 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                     // The procedure text is built from the DAL's field-name mapping rather than
                     // fixed column names, so it follows whatever columns FieldName reports.
                     strSql.AppendFormat("select {0} as TipoComprobante,", gMaestraDAL.FieldName.TipoComprobante);
-                    strSql.AppendFormat("{0} as Origen", gMaestraDAL.FieldName.Origen);
-                    strSql.AppendFormat("RFC = case when {0} = '{1}' then {2}", gMaestraDAL.FieldName.Origen, "Proveedores", gMaestraDAL.FieldName.RFCEmisor);
+                    strSql.AppendFormat("{0} as Origen, ", gMaestraDAL.FieldName.Origen);
+                    strSql.AppendFormat("RFC = case when {0} = '{1}' then {2} ", gMaestraDAL.FieldName.Origen, "Proveedores", gMaestraDAL.FieldName.RFCEmisor);
                     strSql.AppendFormat("else {0} end, RazonSocial = case when {1} = ", gMaestraDAL.FieldName.RFCReceptor, gMaestraDAL.FieldName.Origen);
                     strSql.AppendFormat("'{0}' then {1} else {2} end,", "Proveedores", gMaestraDAL.FieldName.RazonSocialEmisor, gMaestraDAL.FieldName.RazonSocialReceptor);
-                    strSql.AppendFormat("{0} as MES, {1} as AÑO", gMaestraDAL.FieldName.Mes, gMaestraDAL.FieldName.Año);
+                    strSql.AppendFormat("{0} as MES, {1} as AÑO, ", gMaestraDAL.FieldName.Mes, gMaestraDAL.FieldName.Año);
                     // Sign rule, also used for Subtotal and Total: client "ingreso" and supplier
                     // "egreso" stay positive, and every other combination is negated. A non-zero
                     // exchange rate converts the amount first.
@@ -400,7 +400,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                     strSql.AppendFormat("else case when {0} != 0 then {1} *{0} * -1 else {1} *-1 end end,", gMaestraDAL.FieldName.TipoDeCambio, gMaestraDAL.FieldName.Iva);
                     strSql.AppendFormat("Subtotal = case when {0} = '{1}' and {2} = 'ingreso' then ", gMaestraDAL.FieldName.Origen, "Clientes", gMaestraDAL.FieldName.TipoComprobante);
                     strSql.AppendFormat("case when {0} != 0 then {1} * {0} else {1} end ", gMaestraDAL.FieldName.TipoDeCambio, gMaestraDAL.FieldName.Subtotal);
-                    strSql.AppendFormat("case when {0} = '{1}' and {2} = 'egreso' then ", gMaestraDAL.FieldName.Origen, "Proveedores", gMaestraDAL.FieldName.TipoComprobante);
+                    strSql.AppendFormat("when {0} = '{1}' and {2} = 'egreso' then ", gMaestraDAL.FieldName.Origen, "Proveedores", gMaestraDAL.FieldName.TipoComprobante);
                     strSql.AppendFormat("case when {0} != 0 then {1} * {0} else {1} end ", gMaestraDAL.FieldName.TipoDeCambio, gMaestraDAL.FieldName.Subtotal);
                     strSql.AppendFormat("else case when {0} != 0 then {1} * {0} * -1  else {1} * -1 end ", gMaestraDAL.FieldName.TipoDeCambio, gMaestraDAL.FieldName.Subtotal);
                     strSql.AppendFormat("end, Total= case when {0} = '{1}' and {2} = 'ingreso' then ", gMaestraDAL.FieldName.Origen, "Clientes", gMaestraDAL.FieldName.TipoComprobante);
@@ -408,7 +408,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                     strSql.AppendFormat("when {0} = '{1}' and {2} = 'egreso' then ", gMaestraDAL.FieldName.Origen, "Proveedores", gMaestraDAL.FieldName.TipoComprobante);
                     strSql.AppendFormat("case when {0} != 0 then {1} * {0} else {1} end ", gMaestraDAL.FieldName.TipoDeCambio, gMaestraDAL.FieldName.Total);
                     strSql.AppendFormat("else case when {0} != 0 then {1} * {0} * -1 else {1} * -1 end end,", gMaestraDAL.FieldName.TipoDeCambio, gMaestraDAL.FieldName.Total);
-                    strSql.AppendFormat(" {0} as Cancelado, from {1} where {2} = @ANIO END", gMaestraDAL.FieldName.Cancelado, gMaestraDAL.BookName, gMaestraDAL.FieldName.Año);
+                    strSql.AppendFormat(" {0} as Cancelado from {1} where {2} = @ANIO END", gMaestraDAL.FieldName.Cancelado, gMaestraDAL.BookName, gMaestraDAL.FieldName.Año);
                     // The CREATE PROCEDURE text runs as one batch on the configured connection.
                     SqlHelper.ExecuteNonQuery(strSql.ToString(), ConnectionString);
                 }

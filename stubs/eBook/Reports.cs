@@ -110,7 +110,8 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer
     public class CLS_FileAttach
     {
         public string ConnectionString { get; set; }
-        public int Save(CLS_FileAttachInfo info) { return Catalogue.Save(info, null); }
+        /// <summary>Saves the attachment: an attachment read back (Id set) is rewritten, a new one added.</summary>
+        public int Save(CLS_FileAttachInfo info) { return Catalogue.Save(info, "Id"); }
 
         /// <summary>The newest file attached to the record (program section and id); with withData false, without its bytes.</summary>
         public CLS_FileAttachInfo GetFileAttach(string programSec, int idSec, bool withData)

@@ -17,7 +17,7 @@ namespace AuditaNET.Core.Tests
     {
         static readonly string Folder = Path.Combine(Path.GetDirectoryName(typeof(ImportTests).Assembly.Location), "Cfdi");
 
-        static Database Install()
+        internal static Database Install()
         {
             Database db = new Database();
             CLS_ComplementosPagosSATBAL pagos = new CLS_ComplementosPagosSATBAL();

@@ -1,0 +1,9 @@
+SELECT m.AnioSAT AS Anio, m.MesSAT AS Mes, m.OrigenSAT AS Origen,
+       CASE WHEN m.OrigenSAT = 'Clientes' THEN m.RFCReceptorSAT ELSE m.RFCEmisorSAT END AS RFC,
+       CASE WHEN m.OrigenSAT = 'Clientes' THEN m.RazonSocialReceptorSAT ELSE m.RazonSocialEmisorSAT END AS RazonSocial,
+       isnull(d.ClaveProducto, d.noIdentificacion) AS Clave, d.Descripcion AS Producto, d.unidad AS Unidad,
+       d.Cantidad AS Cantidad, d.Importe AS Importe
+FROM gMaestraSAT m
+INNER JOIN gComprobanteSATENC e ON e.IdgMaestraSAT = m.NUM_DOC AND e.NUM_DOC > 0
+INNER JOIN gComprobanteSATDET d ON d.NUM_DOC = e.NUM_DOC
+WHERE m.NUM_DOC > 0 AND m.AnioSAT = @ANIO AND m.OrigenSAT = @ORIGEN AND isnull(m.CanceladoSAT, 0) = 0
