@@ -17,3 +17,23 @@ namespace CoreFoundation.eBook.DataLayer { internal class Namespace { } }
 namespace Facturak.BusinessLayer { internal class Namespace { } }
 namespace Facturak.EntityObjects.TarjetaizacionObjects { internal class Namespace { } }
 namespace LORVAVEX.MINETRA.CoreFoundation.eBook { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.ReportBooks { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer.TableGeneral { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.InternalBooks.Field { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects.ReportBooks { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.CoreFoundation.eBook.InputOutput { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.CoreFoundation.eBook.Lenguage { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.CFD.Core.Properties { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.CFD.Core.Report.DataType { internal class Namespace { } }
+namespace LORVAVEX.EVRERA.BusinessLayer { internal class Namespace { } }
+namespace LORVAVEX.EVRERA.InputOutput { internal class Namespace { } }
+namespace LORVAVEX.EVRERA.Lenguaje { internal class Namespace { } }
+// Namespaces of the plug-in's own screens and report forms, which this repository does not hold.
+namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer.QRCode { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Reports { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Reports.Complementos.ComercioExterior { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Reports.Complementos.Nomina { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Reports.Complementos.Pagos { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Reports.ComplementosPagos { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Reports.Diot { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Reports.Paper { internal class Namespace { } }

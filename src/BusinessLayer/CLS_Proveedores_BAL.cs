@@ -13,6 +13,7 @@ using System.Windows.Forms;
 
 namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
 {
+    using Resources = LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Properties.Resources;
     /// <summary>
     /// Sets up the supplier invoice and supplier product areas: reports, saved lists, filters, a
     /// view and the buttons that open them. Each setup method first looks for an existing record by

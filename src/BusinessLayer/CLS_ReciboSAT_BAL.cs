@@ -125,6 +125,23 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
         }
 
         /// <summary>
+        /// Instala (o actualiza) los procedimientos del formato de impresion del recibo: su registro
+        /// maestro, su comprobante, sus percepciones y sus deducciones (@NUM_DOC del recibo).
+        /// </summary>
+        public void VerifyDefaultStored()
+        {
+            foreach (KeyValuePair<String, String> Procedure in new Dictionary<String, String>() {
+                { "GetgMaestra_Auditanet", Properties.Resources.GetgMaestra_Auditanet }, { "GetComprobante_Auditanet", Properties.Resources.GetComprobante_Auditanet },
+                { "GetPercepciones_Auditanet", Properties.Resources.GetPercepciones_Auditanet }, { "GetDeducciones_Auditanet", Properties.Resources.GetDeducciones_Auditanet } })
+            {
+                String query = Procedure.Value;
+                if (SqlHelper.ExecuteDatatable("SELECT name FROM sysobjects WHERE name = @Name", m_ReciboDAL.ConnectionString, new System.Collections.Hashtable() { { "@Name", Procedure.Key } }).Rows.Count > 0)
+                    query = query.Replace("CREATE PROCEDURE", "ALTER PROCEDURE");
+                SqlHelper.ExecuteNonQuery(query, m_ReciboDAL.ConnectionString);
+            }
+        }
+
+        /// <summary>
         /// Obtiene o crea el formato de impresion del recibo de nomina. Regresa su Id.
         /// </summary>
         public int GetOrCreateDefaultFormatPrint()

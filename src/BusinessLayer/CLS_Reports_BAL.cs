@@ -14,6 +14,7 @@ using LORVAVEX.PROCNASA.GLOBAL;
 
 namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
 {
+    using Resources = LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Properties.Resources;
     /// <summary>
     /// Installs or updates the report stored procedures and registers each report definition, with
     /// its prompts and layout file, in the report catalogue.

@@ -52,6 +52,7 @@ using System.Windows.Forms;
 
 namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
 {
+    using Resources = LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Properties.Resources;
     /// <summary>
     /// This registers the AuditaNET program with the host. It supplies its identity, its book
     /// structures, and a setup routine that is meant to be safe to repeat.

@@ -222,12 +222,12 @@ namespace LORVAVEX.MINETRA.Satelites.Facturak.BusinessLayer
         public void VerifyAuditaNetPermissions()
         {
             foreach (LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects.CLS_MenuInfo option in Catalogue.FindAll<LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects.CLS_MenuInfo>("ProgramCode", "AuditaNET").Where(m => m.OptionType != null))
-                Catalogue.Save(new Permission { OptionId = option.Id, Profile = "ADMINISTRADOR" }, "OptionId");
+                Catalogue.Save(new Permission { Option = option.Id.ToString(), Profile = "ADMINISTRADOR" }, "Option");
         }
 
         class Permission
         {
-            public int OptionId { get; set; }
+            public string Option { get; set; }
             public string Profile { get; set; }
         }
     }
