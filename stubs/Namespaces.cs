@@ -37,3 +37,6 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Reports.Complementos.Pagos {
 namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Reports.ComplementosPagos { internal class Namespace { } }
 namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Reports.Diot { internal class Namespace { } }
 namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Reports.Paper { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.eFacturasCore.XMLValidators { internal class Namespace { } }
+namespace LORVAVEX.Minetra.VARIOS { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.Procnasa.VERSIONADOR.EmbededEngine { internal class Namespace { } }
