@@ -7,7 +7,6 @@ using LORVAVEX.PROCNASA.GLOBAL;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer;
-using LORVAVEX.MINETRA.CoreFoundation.eBook.EntityObjects;
 
 namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer.Articulo69
 {
@@ -85,40 +84,11 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer.Articulo69
         {
             try
             {
-                String BookDescription = "Book para almacenar los estatus de investigacion de los RFC del articulo 69.";
-                CLS_BookInfo oBookInfo = new CLS_BookInfo();
-
-                oBookInfo.ActualFolio = 1;
-                oBookInfo.InitialFolio = 1;
-                oBookInfo.LastUser = gUsuario.Login;
-                oBookInfo.Name = BookName;
-                oBookInfo.Description = "Estatus de Investigacion";
-                oBookInfo.HeaderTableName = BookName;
-                oBookInfo.Status = CLS_BookInfo.eStatus.Activo;
-
-                CLS_Template_Fields column = new CLS_Template_Fields();
-                column.Coord_X = 5;
-                column.Coord_Y = 5;
-                column.Description = "Estatus";
-                column.Documentation = "Estatus de investigacion";
-                column.FieldName = "Estatus";
-                column.FieldType = "TEXTO";
-                column.isMandatory = true;
-                column.Length = 150;
-                column.Letter = "";
-                column.Read_Only = false;
-                column.SectionType = 'E';
-                column.TabIndex = 0;
-                column.Width = 400;
                 CLS_Template_Field_Collection columns = new CLS_Template_Field_Collection();
-                columns.Add(column);
+                CLS_BookStructure_BAL.AddColumn(columns, "Estatus", "Estatus", "TEXTO");
 
-                CLS_Template oTemplateStructure = new CLS_Template();
-                oTemplateStructure.Description = oBookInfo.Name;
-                oTemplateStructure.Fields = columns;
-                oTemplateStructure.Version = TemplateVersion;
-
-                return new CLS_BookStructure(_AssemblyName, oBookInfo, BookDescription, oTemplateStructure);
+                return CLS_BookStructure_BAL.GetBookStructure(_AssemblyName, BookName, "Estatus de Investigacion",
+                    "Book para almacenar los estatus de investigacion de los RFC del articulo 69.", TemplateVersion, columns);
             }
             catch (Exception ex)
             {
