@@ -28,6 +28,10 @@ namespace LORVAVEX.MINETRA.CFD.Core.Report.DataType { internal class Namespace {
 namespace LORVAVEX.EVRERA.BusinessLayer { internal class Namespace { } }
 namespace LORVAVEX.EVRERA.InputOutput { internal class Namespace { } }
 namespace LORVAVEX.EVRERA.Lenguaje { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.CoreFoundation.eBOOK.BusinessLayer { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.CoreFoundation.eBOOK.EntityObjects { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.CoreFoundation.eFactura.BusinessLayer { internal class Namespace { } }
+namespace LORVAVEX.MINETRA.CoreFoundation.eFactura.EntityObjects { internal class Namespace { } }
 // Namespaces of the plug-in's own screens and report forms, which this repository does not hold.
 namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer.QRCode { internal class Namespace { } }
 namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Reports { internal class Namespace { } }

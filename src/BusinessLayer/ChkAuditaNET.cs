@@ -256,6 +256,11 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
             CLS_HistorialVerificacionArticulo69BAL HistorialVerificacionArticulo69BAL = new CLS_HistorialVerificacionArticulo69BAL();
             DefaultBookStruct.Add(HistorialVerificacionArticulo69BAL.GetBookStructure(m_AssemblyName));
 
+            DefaultBookStruct.Add(new CLS_Paper_BAL().GetBookStructure(m_AssemblyName));
+            DefaultBookStruct.Add(new CLS_BitacoraPaper_BAL().GetBookStructure(m_AssemblyName));
+            DefaultBookStruct.Add(new CLS_OutBoxPaper_BAL().GetBookStructure(m_AssemblyName));
+            DefaultBookStruct.Add(new CLS_ConfPaper_BAL().GetBookStructure(m_AssemblyName));
+
             return DefaultBookStruct;
         }
 
@@ -1146,6 +1151,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
             gMaestraBAL.GerCreateGenericComprobantes((Int32)(PaymentTpye.eRecibido));
 
             ReportsBAL.GetOrCreateReporteAuditoria3();
+            ReportsBAL.getCreateReportPaper();
 
 
         }
@@ -1166,6 +1172,9 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
 
             CLS_Reports_BAL ReportsBAL = new CLS_Reports_BAL();
             ReportsBAL.VerifyDefaultProcedures();
+            ReportsBAL.VerifyDefaultProceduresPaper();
+            ReportsBAL.VerifyDefaultProcedurePaper02();
+            ReportsBAL.VerifyTruncateTableSP();
         }
         /// <summary>
         /// Only the Facturak receipt functions are verified here.

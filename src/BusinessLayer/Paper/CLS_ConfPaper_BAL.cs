@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer;
+using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer;
 
 namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer.Paper
 {
@@ -28,6 +29,16 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer.Paper
             if (!String.IsNullOrEmpty(HeaderTableName)
                 && SqlHelper.ExecuteDatatable(String.Format("SELECT NUM_DOC FROM {0} WHERE NUM_DOC > 0", HeaderTableName), ConnectionString).Rows.Count == 0)
                 Functions.InsertinBook(BookName, new List<CLS_FieldValues>(), null, ConnectionString);
+        }
+
+        /// <summary>
+        /// Obtiene la estructura del book Config_Paper; ningun codigo lee ni escribe un campo suyo,
+        /// asi que no tiene campos.
+        /// </summary>
+        public CLS_BookStructure GetBookStructure(String _AssemblyName)
+        {
+            return CLS_BookStructure_BAL.GetBookStructure(_AssemblyName, BookName, "Configuracion Paper",
+                "Book para almacenar la configuracion de Paper.", "4.2.2.0", new CLS_Template_Field_Collection());
         }
     }
 }

@@ -431,7 +431,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
 
                 if (!string.IsNullOrEmpty(HeaderTableName))
                 {
-                    string sql = string.Format("UPDATE {0} SET NUM_DOC = (NUM_DOC * -1) WHERE NUM_DOC = {1};", HeaderTableName, id);
+                    string sql = string.Format("UPDATE {0} SET NUM_DOC = (NUM_DOC * -1) WHERE NUM_DOC = {1}; SELECT @@RowCount", HeaderTableName, id);
 
                     return Convert.ToInt32(SqlHelper.ExecuteScalar(sql, this.ConnectionString));
                 }
