@@ -991,13 +991,9 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                                         if (impuestoElement.HasChildNodes)
                                         {
                                             impuestosInfo.Retenciones = new List<CLS_Retencion>();
-                                            foreach (XmlNode retenciones in impuestoElement.ChildNodes)
+                                            foreach (XmlNode retenciones in ((XmlElement)impuestoElement).GetElementsByTagName("pago10:Retencion"))
                                             {
-                                                // The test looks at the parent Impuestos element's
-                                                // name, which is never "pago10:Retencion", so every
-                                                // child is skipped and Retenciones stays empty
-                                                // whenever child nodes exist.
-                                                if (impuestoElement.Name != "pago10:Retencion") continue;
+                                                if (retenciones.Name != "pago10:Retencion") continue;
 
                                                 var retencionInfo = new CLS_RetencionSATInfo();
                                                 foreach (XmlAttribute retencionAttribute in retenciones.Attributes)
@@ -1032,12 +1028,11 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                                         if (impuestoElement.HasChildNodes)
                                         {
                                             impuestosInfo.Traslados = new List<CLS_Traslado>();
-                                            foreach (XmlNode traslados in impuestoElement.ChildNodes)
+                                            foreach (XmlNode traslados in ((XmlElement)impuestoElement).GetElementsByTagName("pago10:Traslado"))
                                             {
-                                                // The same parent-name test applies here, so
-                                                // Traslados stays empty. When Impuestos has no
-                                                // children, both lists stay unassigned.
-                                                if (impuestoElement.Name != "pago10:Traslado") continue;
+                                                // When Impuestos has no children, both lists stay
+                                                // unassigned.
+                                                if (traslados.Name != "pago10:Traslado") continue;
 
                                                 var trasladoInfo = new CLS_TrasladoSATInfo();
                                                 foreach (XmlAttribute trasladoAttribute in traslados.Attributes)

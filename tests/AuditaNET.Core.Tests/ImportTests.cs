@@ -92,6 +92,8 @@ namespace AuditaNET.Core.Tests
 
                 DataTable pago = Rows("select p.MontoSAT, d.IdDocumentoSAT, d.ImpPagadoSAT from ComplementosPagosPagoSAT p join ComplementosPagosDoctoRelacionadoSAT d on d.OperacionIdSAT = p.NUM_DOC where p.OperacionIdSAT = @Id", info.ID);
                 Assert.Equal(new object[] { "5800.00", "3C9E2B7A-1D4F-4A6B-8E25-7F0A1B2C3D02", "5800.00" }, pago.Rows[0].ItemArray);
+                DataTable traslado = Rows("select t.ImpuestoSAT, t.ImporteSAT from ComplementosPagosPagoSAT p join ComplementosPagosImpuestosSAT i on i.OperacionIdSAT = p.NUM_DOC join ComplementosPagosTrasladoSAT t on t.OperacionIdSAT = i.NUM_DOC where p.OperacionIdSAT = @Id", info.ID);
+                Assert.Equal(new object[] { "IVA", "800.00" }, traslado.Rows[0].ItemArray);
                 Assert.Equal("Clientes", Maestra(info.ID)[9]);
             }
         }
