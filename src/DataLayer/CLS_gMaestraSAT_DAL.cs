@@ -46,6 +46,12 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
         public int Save(CLS_gMaestraInfo gMaestraInfo, CLS_gComprobanteInfo gComprobanteInfo, List<CLS_ImpuestosTrasladosInfo> Traslados,
             List<CLS_ImpuestosRetencionesInfo> Retenciones, List<CLS_PagoSATInfo> Pagos)
         {
+            // Como en la importacion masiva, la fecha y el monto del pago son los del primer pago.
+            if (Pagos != null && Pagos.Count > 0)
+            {
+                gMaestraInfo.FechaPago = Convert.ToDateTime(Pagos[0].FechaPago);
+                gMaestraInfo.MontoPago = !string.IsNullOrEmpty(Pagos[0].Monto) ? Convert.ToDecimal(Pagos[0].Monto, System.Globalization.CultureInfo.InvariantCulture) : 0;
+            }
             int IdMaestra = Insert(gMaestraInfo, FieldName);
             if (gComprobanteInfo != null)
                 InsertComprobante(gComprobanteInfo, IdMaestra);

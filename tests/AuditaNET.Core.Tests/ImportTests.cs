@@ -95,6 +95,7 @@ namespace AuditaNET.Core.Tests
                 DataTable traslado = Rows("select t.ImpuestoSAT, t.ImporteSAT from ComplementosPagosPagoSAT p join ComplementosPagosImpuestosSAT i on i.OperacionIdSAT = p.NUM_DOC join ComplementosPagosTrasladoSAT t on t.OperacionIdSAT = i.NUM_DOC where p.OperacionIdSAT = @Id", info.ID);
                 Assert.Equal(new object[] { "IVA", "800.00" }, traslado.Rows[0].ItemArray);
                 Assert.Equal("Clientes", Maestra(info.ID)[9]);
+                Assert.Equal(5800m, Rows("select MontoPagoSAT from gMaestraSAT where NUM_DOC = @Id", info.ID).Rows[0][0]);
             }
         }
 
