@@ -348,11 +348,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
         /// </summary>
         public DataTable GetResumenAnualPagos(int Anio, string Origen, string FechaPago)
         {
-            CLS_gMaestraInfo.FieldNames Names = FieldName;
-            string Fecha = FechaPago == "FechaPago" ? Names.FechaPago : Names.FechaTimbrado;
-            return SqlHelper.ExecuteDatatable(string.Format("SELECT month({0}) AS Mes, COUNT(*) AS Pagos, SUM({1}) AS Monto FROM {2} WHERE NUM_DOC > 0 AND year({0}) = @Anio AND {3} = @Origen AND {4} = 'pago' AND ifnull({5}, 0) = 0 GROUP BY month({0}) ORDER BY 1",
-                Fecha, Names.MontoPago, GetTableName(BookName), Names.Origen, Names.TipoComprobante, Names.Cancelado),
-                ConnectionString, new Hashtable() { { "@Anio", Anio }, { "@Origen", Origen } });
+            return ResumenPagos(Anio, Origen, FechaPago, false);
         }
 
         /// <summary>
@@ -360,10 +356,17 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
         /// </summary>
         public DataTable GetResumenAnualPagosG(int Anio, string Origen, string FechaPago)
         {
+            return ResumenPagos(Anio, Origen, FechaPago, true);
+        }
+
+        private DataTable ResumenPagos(int Anio, string Origen, string FechaPago, bool PorRFC)
+        {
             CLS_gMaestraInfo.FieldNames Names = FieldName;
             string Fecha = FechaPago == "FechaPago" ? Names.FechaPago : Names.FechaTimbrado;
-            return SqlHelper.ExecuteDatatable(string.Format("SELECT month({0}) AS Mes, CASE WHEN {3} = 'Clientes' THEN {6} ELSE {7} END AS RFC, COUNT(*) AS Pagos, SUM({1}) AS Monto FROM {2} WHERE NUM_DOC > 0 AND year({0}) = @Anio AND {3} = @Origen AND {4} = 'pago' AND ifnull({5}, 0) = 0 GROUP BY 1, 2 ORDER BY 1, 2",
-                Fecha, Names.MontoPago, GetTableName(BookName), Names.Origen, Names.TipoComprobante, Names.Cancelado, Names.RFCReceptor, Names.RFCEmisor),
+            string RFC = PorRFC ? string.Format(", CASE WHEN {0} = 'Clientes' THEN {1} ELSE {2} END AS RFC", Names.Origen, Names.RFCReceptor, Names.RFCEmisor) : "";
+            string Grupo = PorRFC ? "1, 2" : "1";
+            return SqlHelper.ExecuteDatatable(string.Format("SELECT month({0}) AS Mes{6}, COUNT(*) AS Pagos, SUM({1}) AS Monto FROM {2} WHERE NUM_DOC > 0 AND year({0}) = @Anio AND {3} = @Origen AND {4} = 'pago' AND ifnull({5}, 0) = 0 GROUP BY {7} ORDER BY {7}",
+                Fecha, Names.MontoPago, GetTableName(BookName), Names.Origen, Names.TipoComprobante, Names.Cancelado, RFC, Grupo),
                 ConnectionString, new Hashtable() { { "@Anio", Anio }, { "@Origen", Origen } });
         }
 

@@ -96,6 +96,8 @@ namespace AuditaNET.Core.Tests
                 Assert.Equal(new object[] { "IVA", "800.00" }, traslado.Rows[0].ItemArray);
                 Assert.Equal("Clientes", Maestra(info.ID)[9]);
                 Assert.Equal(5800m, Rows("select MontoPagoSAT from gMaestraSAT where NUM_DOC = @Id", info.ID).Rows[0][0]);
+                DataRow april = new CLS_gMaestraSAT_BAL().GetResumenAnualPagosG(2019, "Clientes", "FechaPago").Rows[0];
+                Assert.Equal(new object[] { 4, "BBB020202BB2", 1, 5800.0 }, new object[] { april["Mes"], april["RFC"], april["Pagos"], Convert.ToDouble(april["Monto"]) });
             }
         }
 
