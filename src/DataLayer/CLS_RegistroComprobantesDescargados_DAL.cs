@@ -503,7 +503,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
             {
                 string sql = string.Empty;
                 string HeaderTable = m_dbMaestra_DAL.GetHeaderTableName(m_gMaestraSAT_DAL.BookName);
-                string requestUUIds = String.IsNullOrEmpty(UUIDs) ? string.Empty : string.Format("and gmS.UUIDSAT in ({0})");
+                string requestUUIds = String.IsNullOrEmpty(UUIDs) ? string.Empty : string.Format("and UUIDSAT in ({0})", UUIDs);
 
                 // The dates are built without zero padding, for example 2024-3-5, and their time
                 // part is dropped.

@@ -31,7 +31,8 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
             if (string.IsNullOrEmpty(HeaderTableName))
                 return Series;
 
-            DataTable dt = SqlHelper.ExecuteDatatable(string.Format("SELECT * FROM {0} WHERE NUM_DOC > 0 ORDER BY NUM_DOC", HeaderTableName), ConnectionString);
+            DataTable dt = SqlHelper.ExecuteDatatable(string.Format("SELECT H.*, D.ApprovalNumber, D.ApprovalYear, D.FirstFolio, D.LastFolio, D.SerialKey, D.XmlFolios FROM {0} H LEFT JOIN {1} D ON D.NUM_DOC = H.NUM_DOC WHERE H.NUM_DOC > 0 ORDER BY H.NUM_DOC",
+                HeaderTableName, clsMaestra.GetDetailTableName(BookName)), ConnectionString);
             foreach (DataRow row in dt.Rows)
             {
                 Series.Add(new CLS_SerieInfo()
@@ -40,6 +41,12 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
                     RFC = row["RFC"].ToString(),
                     OperationType = row["OperationType"] != DBNull.Value ? Convert.ToInt32(row["OperationType"]) : 0,
                     Serie = row["Series"].ToString(),
+                    ApprovalNumber = row["ApprovalNumber"] != DBNull.Value ? Convert.ToInt32(row["ApprovalNumber"]) : 0,
+                    ApprovalYear = row["ApprovalYear"] != DBNull.Value ? Convert.ToInt32(row["ApprovalYear"]) : 0,
+                    FirstFolio = row["FirstFolio"] != DBNull.Value ? Convert.ToInt64(row["FirstFolio"]) : 0,
+                    LastFolio = row["LastFolio"] != DBNull.Value ? Convert.ToInt64(row["LastFolio"]) : 0,
+                    SerialKey = row["SerialKey"].ToString(),
+                    XmlFolios = row["XmlFolios"].ToString(),
                     NextFolio = row["NextFolio"] != DBNull.Value ? Convert.ToInt64(row["NextFolio"]) : 0,
                     Active = row["Active"] != DBNull.Value && Convert.ToBoolean(row["Active"]),
                     BookId = row["BookId"] != DBNull.Value ? Convert.ToInt32(row["BookId"]) : 0,

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using LORVAVEX.MINETRA.CoreFoundation.Common.DataLayer;
 using LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer;
 using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer;
@@ -8,6 +10,7 @@ using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer;
 using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Restricciones;
 using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.EntityObjects;
 using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.EntityObjects.Restricciones;
+using LORVAVEX.MINETRA.Satelites.Facturak.Entity;
 using Xunit;
 
 namespace AuditaNET.Core.Tests
@@ -45,12 +48,16 @@ namespace AuditaNET.Core.Tests
                         new CLS_FieldValues("RFC", "AAA010101AAA", ModEnums.FieldType.FftString),
                         new CLS_FieldValues("Series", serie, ModEnums.FieldType.FftString),
                         new CLS_FieldValues("NextFolio", "15", ModEnums.FieldType.FftNumeric),
-                        new CLS_FieldValues("Active", "1", ModEnums.FieldType.FftNumeric) }, null, db.ConnectionString);
+                        new CLS_FieldValues("Active", "1", ModEnums.FieldType.FftNumeric) }, new List<List<CLS_FieldValues>> { new List<CLS_FieldValues> {
+                        new CLS_FieldValues("ApprovalNumber", serie == "A" ? "1234" : "5678", ModEnums.FieldType.FftNumeric),
+                        new CLS_FieldValues("ApprovalYear", "2011", ModEnums.FieldType.FftNumeric),
+                        new CLS_FieldValues("FirstFolio", "1", ModEnums.FieldType.FftNumeric),
+                        new CLS_FieldValues("LastFolio", "500", ModEnums.FieldType.FftNumeric) } }, db.ConnectionString);
 
                 var series = new CLS_SerieBAL().GetSeries();
                 Assert.Equal(new[] { "A", "B" }, series.ConvertAll(s => s.Serie));
                 Assert.True(series[1].Active);
-                Assert.Equal(15, series[1].NextFolio);
+                Assert.Equal(new object[] { 15L, 1L, 500L, 5678, 2011 }, new object[] { series[1].NextFolio, series[1].FirstFolio, series[1].LastFolio, series[1].ApprovalNumber, series[1].ApprovalYear });
             }
         }
 
@@ -85,6 +92,19 @@ namespace AuditaNET.Core.Tests
                 var march = Assert.Single(dal.GetEntityObjectsByMesAño(3, 2024));
                 Assert.Equal(new object[] { 12, true, new DateTime(2024, 3, 5, 18, 30, 0) }, new object[] { march.TotalComprobantes, march.Descargado, march.FechaUltimoComprobante });
                 Assert.Null(dal.GetEntityObjectsByMesAño(5, 2024));
+            }
+        }
+
+        [Fact]
+        public void CancelledVouchersOfAListAreReported()
+        {
+            using (ImportTests.Install())
+            {
+                foreach (string uuid in new[] { "U1", "U2", "U3" })
+                    new CLS_gMaestraSAT_DAL().Save(new CLS_gMaestraInfo { uuid = uuid, Cancelado = true, FechaFacturacion = new DateTime(2024, 3, 5, 18, 30, 0) }, null, null, null, null);
+
+                DataTable cancelled = new CLS_RegistroComprobantesDescargados_DAL().GetCancelledResults(new DateTime(2024, 3, 1), new DateTime(2024, 3, 5), "'U1','U2'");
+                Assert.Equal(new[] { "U1", "U2" }, cancelled.Rows.Cast<DataRow>().Select(r => r["UUID"].ToString()));
             }
         }
 
