@@ -210,19 +210,19 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
                 Fields.Add(new CLS_FieldValues("FechaPagoSAT", Pago.FechaPago, ModEnums.FieldType.DateTime));
                 Add(Fields, "FormaDePagoPSAT", Pago.FormaDePagoP);
                 Add(Fields, "MonedaPSAT", Pago.MonedaP);
-                Add(Fields, "TipoCambioPSAT", Pago.TipoCambioP);
+                Add(Fields, "TipoCambioPSAT", Pago.TipoCambioP ?? string.Empty);
                 Add(Fields, "MontoSAT", Pago.Monto);
-                Add(Fields, "NumOperacionSAT", Pago.NumOperacion);
-                Add(Fields, "RfcEmisorCtaOrdSAT", Pago.RfcEmisorCtaOrd);
-                Add(Fields, "NomBancoOrdExtSAT", Pago.NomBancoOrdExt);
-                Add(Fields, "CtaOrdenanteSAT", Pago.CtaOrdenante);
-                Add(Fields, "RfcEmisorCtaBenSAT", Pago.RfcEmisorCtaBen);
-                Add(Fields, "CtaBeneficiarioSAT", Pago.CtaBeneficiario);
-                Add(Fields, "TipoCadPagoSAT", Pago.TipoCadPago);
-                Add(Fields, "CertPagoSAT", Pago.CertPago);
+                Add(Fields, "NumOperacionSAT", Pago.NumOperacion ?? string.Empty);
+                Add(Fields, "RfcEmisorCtaOrdSAT", Pago.RfcEmisorCtaOrd ?? string.Empty);
+                Add(Fields, "NomBancoOrdExtSAT", Pago.NomBancoOrdExt ?? string.Empty);
+                Add(Fields, "CtaOrdenanteSAT", Pago.CtaOrdenante ?? string.Empty);
+                Add(Fields, "RfcEmisorCtaBenSAT", Pago.RfcEmisorCtaBen ?? string.Empty);
+                Add(Fields, "CtaBeneficiarioSAT", Pago.CtaBeneficiario ?? string.Empty);
+                Add(Fields, "TipoCadPagoSAT", Pago.TipoCadPago ?? string.Empty);
+                Add(Fields, "CertPagoSAT", Pago.CertPago ?? string.Empty);
                 Add(Fields, "CadPagoSAT", Pago.CadPago);
-                Add(Fields, "SelloPagoSAT", Pago.SelloPago);
-                Add(Fields, "RFCSAT", Pago.RFC);
+                Add(Fields, "SelloPagoSAT", Pago.SelloPago ?? string.Empty);
+                Add(Fields, "RFCSAT", Pago.RFC ?? string.Empty);
                 int IdPago = Functions.InsertinBook("ComplementosPagosPagoSAT", Fields, null, ConnectionString);
 
                 foreach (CLS_DoctoRelacionado Docto in Pago.Documentos ?? new List<CLS_DoctoRelacionado>())
@@ -230,15 +230,15 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
                     Fields = new List<CLS_FieldValues>();
                     Add(Fields, "OperacionIdSAT", IdPago);
                     Add(Fields, "IdDocumentoSAT", Docto.IdDocumento);
-                    Add(Fields, "SerieSAT", Docto.Serie);
-                    Add(Fields, "FolioSAT", Docto.Folio);
+                    Add(Fields, "SerieSAT", Docto.Serie ?? string.Empty);
+                    Add(Fields, "FolioSAT", Docto.Folio ?? string.Empty);
                     Add(Fields, "MonedaDRSAT", Docto.MonedaDR);
-                    Add(Fields, "TipoCambioDRSAT", Docto.TipoCambioDR);
+                    Add(Fields, "TipoCambioDRSAT", Docto.TipoCambioDR ?? string.Empty);
                     Add(Fields, "MetodoDePagoDRSAT", Docto.MetodoDePagoDR);
-                    Add(Fields, "NumParcialidadSAT", Docto.NumParcialidad);
-                    Add(Fields, "ImpSaldoAntSAT", Docto.ImpSaldoAnt);
-                    Add(Fields, "ImpPagadoSAT", Docto.ImpPagado);
-                    Add(Fields, "ImpSaldoInsolutoSAT", Docto.ImpSaldoInsoluto);
+                    Add(Fields, "NumParcialidadSAT", Docto.NumParcialidad ?? string.Empty);
+                    Add(Fields, "ImpSaldoAntSAT", Docto.ImpSaldoAnt ?? string.Empty);
+                    Add(Fields, "ImpPagadoSAT", Docto.ImpPagado ?? string.Empty);
+                    Add(Fields, "ImpSaldoInsolutoSAT", Docto.ImpSaldoInsoluto ?? string.Empty);
                     Functions.InsertinBook("ComplementosPagosDoctoRelacionadoSAT", Fields, null, ConnectionString);
                 }
 

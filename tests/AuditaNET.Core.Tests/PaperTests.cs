@@ -6,6 +6,7 @@ using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer;
 using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer.Paper;
 using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper;
 using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.EntityObjects.Paper;
+using LORVAVEX.PROCNASA.DataAccess;
 using Xunit;
 
 namespace AuditaNET.Core.Tests
@@ -82,7 +83,22 @@ namespace AuditaNET.Core.Tests
                 Assert.Equal(0, dal.ValidarArchivo("otro.xlsx"));
                 Assert.Equal(new[] { "1 AP U1 1  51", "2 AR U2 0 UUID duplicado 52" },
                     Lines(dal.CargarBitacora("pagos.xlsx"), "Linea", "DocumentCode", "UUID", "Importado", "Error", "CfdiNumRegistroSAP"));
+                Assert.Equal(new[] { "U1", "U2" }, dal.GetEntityObject(id).Detalles.Select(d => d.CfdiUUID));
             });
+        }
+
+        [Fact]
+        public void RelatedDocumentsGoBackUnderTheirOwnPaymentOfAFileImportedAlone()
+        {
+            using (Database db = ImportTests.Install())
+            {
+                ImportTests.Import("cfdi33_pagos2.xml");
+                SqlHelper.ExecuteNonQuery("update ComplementosPagosDoctoRelacionadoSAT set OperacionIdSAT = 0", db.ConnectionString);
+
+                Assert.Equal(1, new CLS_Paper_DAL().CorregirDocumentosRelacionados(DateTime.Now.Year, DateTime.Now.Month));
+                Assert.Equal(new[] { "310 5800.00", "311 2320.00" }, Lines(SqlHelper.ExecuteDatatable("select d.FolioSAT || ' ' || coalesce(p.MontoSAT, '-') as Docto from ComplementosPagosDoctoRelacionadoSAT d" +
+                    " left join ComplementosPagosPagoSAT p on p.NUM_DOC = d.OperacionIdSAT order by d.FolioSAT", db.ConnectionString), "Docto"));
+            }
         }
 
         [Fact]

@@ -353,7 +353,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
 				CLS_MAESTRA maestraDao = new CLS_MAESTRA();
 				maestraDao.ConnectionString = ConnectionString;
 				// Reuses the shared HeaderTableName field to hold the detail table name.
-				HeaderTableName = maestraDao.GetHeaderTableName(BookDetailName);
+				HeaderTableName = maestraDao.GetDetailTableName(maestraDao.GetBookIdbyTableName(BookName));
 
 				if (!string.IsNullOrEmpty(HeaderTableName))
 				{
