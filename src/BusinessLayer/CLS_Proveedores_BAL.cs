@@ -473,7 +473,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
             CLS_Template templateFactBAL = new CLS_Template(new CLS_gMaestraSAT_DAL().BookName);
             if (templateFactBAL != null && templateFactBAL.Id > 0)
             {
-                string filterDescription = "Productos por Proveedor";
+                string filterDescription = "Facturas por Proveedor";
 
                 CLS_TemplateFilters filter = new CLS_TemplateFilters();
                 filter.TemplateId = templateFactBAL.Id;

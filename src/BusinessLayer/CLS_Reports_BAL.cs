@@ -516,7 +516,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
             CLS_MAESTRA tableProvider = new CLS_MAESTRA();
             string query = Resources.scr_ResumenAnualPagos;
 
-			string conf_gen_tabName = tableProvider.GetHeaderTableName("gGeneralConfig");
+			string conf_gen_tabName = tableProvider.GetHeaderTableName(DataLayer.CLS_GeneralConfig_DAL.BookName);
 			// When the name cannot be resolved, the placeholder "gGeneralConfigTableName" stays in
 			// the stored SQL unchanged.
 			if (!string.IsNullOrEmpty(conf_gen_tabName))

@@ -86,7 +86,7 @@ namespace AuditaNET.Core.Tests
 
                 Assert.Equal(id, bal.getOrCreateDefaultFilter());
                 Assert.Equal("RFCEmisorSAT", ((DataRow)Assert.Single(Rows("select FieldName from __CLS_TemplateFilters_Detail where FilterId = @Id", id).Rows))[0]);
-                Assert.NotEqual(id, bal.getOrCreateProductSuppliertFilter());
+                Assert.Equal(id, bal.getOrCreateProductSuppliertFilter());
             }
         }
 
@@ -96,6 +96,7 @@ namespace AuditaNET.Core.Tests
             using (ImportTests.Install())
             {
                 ImportTests.Import("cfdi32_ingreso.xml");
+                ImportTests.Import("cfdi33_pago.xml");
                 CLS_Clientes_BAL bal = new CLS_Clientes_BAL();
                 int integrador = new CLS_IntegradorConfigBAL().Save(new CLS_IntegradorConfigInfo { Clave = "eClient" });
                 for (int i = 0; i < 2; i++)
@@ -109,6 +110,7 @@ namespace AuditaNET.Core.Tests
 
                 Assert.Equal(6, Buttons());
                 Assert.Equal(new object[] { "Silla de oficina", 2.0, 3000.0 }, Product("GetProductsClient", "CCC030303CC3"));
+                Assert.Empty(Report("GetProductsClient", "BBB020202BB2").Rows);
             }
         }
 

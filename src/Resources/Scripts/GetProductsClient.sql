@@ -2,6 +2,6 @@ SELECT D.noIdentificacion, D.ClaveProdServ, D.Descripcion, D.unidad, SUM(D.Canti
 FROM gComprobanteSATENC E
 INNER JOIN gComprobanteSATDET D ON D.NUM_DOC = E.NUM_DOC
 INNER JOIN gMaestraSAT M ON M.NUM_DOC = E.IdgMaestraSAT
-WHERE M.RFCReceptorSAT = @RFC AND M.OrigenSAT = 'Clientes' AND isnull(M.CanceladoSAT, 0) = 0
+WHERE M.RFCReceptorSAT = @RFC AND M.OrigenSAT = 'Clientes' AND M.TipoComprobanteSAT = 'ingreso' AND isnull(M.CanceladoSAT, 0) = 0
 GROUP BY D.noIdentificacion, D.ClaveProdServ, D.Descripcion, D.unidad
 ORDER BY SUM(D.Importe) DESC

@@ -6,4 +6,4 @@ SELECT m.AnioSAT AS Anio, m.MesSAT AS Mes, m.OrigenSAT AS Origen,
 FROM gMaestraSAT m
 INNER JOIN gComprobanteSATENC e ON e.IdgMaestraSAT = m.NUM_DOC AND e.NUM_DOC > 0
 INNER JOIN gComprobanteSATDET d ON d.NUM_DOC = e.NUM_DOC
-WHERE m.NUM_DOC > 0 AND m.AnioSAT = @ANIO AND m.OrigenSAT = @ORIGEN AND isnull(m.CanceladoSAT, 0) = 0
+WHERE m.NUM_DOC > 0 AND m.AnioSAT = @ANIO AND m.OrigenSAT = @ORIGEN AND m.TipoComprobanteSAT = 'ingreso' AND isnull(m.CanceladoSAT, 0) = 0
