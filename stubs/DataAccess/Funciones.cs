@@ -4,11 +4,11 @@ namespace LORVAVEX.PROCNASA
 {
     public static class Funciones
     {
-        /// <summary>The text cut to at most <paramref name="length"/> characters; the default when it is null.</summary>
-        public static string StringLimit(string text, int length, string defaultValue)
+        /// <summary>The text cut to at most <paramref name="length"/> characters, a cut text ending in <paramref name="ending"/>; empty when it is null.</summary>
+        public static string StringLimit(string text, int length, string ending)
         {
-            if (text == null) return defaultValue;
-            return text.Length > length ? text.Substring(0, length) : text;
+            if (text == null) return string.Empty;
+            return text.Length > length ? text.Substring(0, length - ending.Length) + ending : text;
         }
 
         /// <summary>The text with its single quotes doubled, as inside a SQL literal.</summary>

@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Mono.Data.Sqlite;
 
 namespace LORVAVEX.Stubs
@@ -31,13 +32,7 @@ namespace LORVAVEX.Stubs
         public static int ExecuteNonQuery(string sql, string connectionString, Hashtable parameters)
         {
             using (SqliteConnection connection = Open(connectionString))
-            {
-                int changed = 0;
-                foreach (SqliteCommand command in TSql.Commands(connection, sql, Values(parameters)))
-                    using (command)
-                        changed += command.ExecuteNonQuery();
-                return changed;
-            }
+                return TSql.Run(connection, sql, Values(parameters), command => command.ExecuteNonQuery()).Sum();
         }
 
         static Dictionary<string, object> Values(Hashtable parameters)
@@ -67,20 +62,22 @@ namespace LORVAVEX.Stubs
         public static DataTable Query(string sql, string connectionString, IDictionary<string, object> parameters)
         {
             using (SqliteConnection connection = Open(connectionString))
-                return Run(TSql.Commands(connection, sql, parameters));
+                return First(TSql.Run(connection, sql, parameters, Read));
         }
 
         static DataTable Run(IEnumerable<SqliteCommand> commands)
         {
-            DataTable result = null;
+            List<DataTable> tables = new List<DataTable>();
             foreach (SqliteCommand command in commands)
                 using (command)
-                {
-                    DataTable table = Read(command);
-                    if (result == null && table.Columns.Count > 0)
-                        result = table;
-                }
-            return result ?? new DataTable();
+                    tables.Add(Read(command));
+            return First(tables);
+        }
+
+        /// <summary>The first result set of a batch.</summary>
+        static DataTable First(List<DataTable> tables)
+        {
+            return tables.FirstOrDefault(table => table.Columns.Count > 0) ?? new DataTable();
         }
 
         /// <summary>

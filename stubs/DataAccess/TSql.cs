@@ -38,6 +38,45 @@ namespace LORVAVEX.Stubs
                 command.ExecuteNonQuery();
         }
 
+        static readonly Regex TryCatch = new Regex(@"^\s*BEGIN\s+TRY\s+BEGIN\s+TRAN(?:SACTION)?\b(.*)\bCOMMIT\s+TRAN(?:SACTION)?\s+END\s+TRY\s+BEGIN\s+CATCH\s+IF\s+@@TRANCOUNT\s*>\s*0\s+ROLLBACK\b(.*)\bEND\s+CATCH\s*$", IS);
+
+        /// <summary>
+        /// Runs a batch, each command through <paramref name="execute"/>, and returns what each gave. The one TRY/CATCH
+        /// shape the project sends (BEGIN TRY BEGIN TRANSACTION ... COMMIT TRANSACTION END TRY BEGIN CATCH IF @@TRANCOUNT>0
+        /// ROLLBACK ... END CATCH) runs its TRY statements, one a line, in one transaction; on an error it rolls them back
+        /// and gives the CATCH statements' results instead.
+        /// </summary>
+        public static List<T> Run<T>(SqliteConnection connection, string sql, IDictionary<string, object> parameters, Func<SqliteCommand, T> execute)
+        {
+            Match attempt = TryCatch.Match(sql);
+            if (!attempt.Success)
+            {
+                List<T> results = new List<T>();
+                foreach (SqliteCommand command in Commands(connection, sql, parameters))
+                    using (command)
+                        results.Add(execute(command));
+                return results;
+            }
+            using (SqliteTransaction transaction = connection.BeginTransaction())
+                try
+                {
+                    List<T> results = Run(connection, Lines(attempt.Groups[1].Value), parameters, execute);
+                    transaction.Commit();
+                    return results;
+                }
+                catch (SqliteException)
+                {
+                    transaction.Rollback();
+                }
+            return Run(connection, Lines(attempt.Groups[2].Value), parameters, execute);
+        }
+
+        /// <summary>Ends a statement where a line starts another one.</summary>
+        static string Lines(string statements)
+        {
+            return Regex.Replace(statements, @"\n(?=\s*(?:select|update|insert|delete)\b)", ";\n", I);
+        }
+
         /// <summary>The commands of a batch, each statement rewritten; procedures are stored or run.</summary>
         public static IEnumerable<SqliteCommand> Commands(SqliteConnection connection, string sql, IDictionary<string, object> parameters)
         {
@@ -138,9 +177,19 @@ namespace LORVAVEX.Stubs
                 m => "SELECT CASE WHEN " + m.Groups[1].Value + "EXISTS " + m.Groups[2].Value + " THEN " + m.Groups[3].Value + " ELSE " + m.Groups[4].Value + " END", I);
             sql = Regex.Replace(sql, @"\bIF\s+NOT\s+EXISTS\s*\(\s*SELECT\s+\w+\s+FROM\s+sysindexes\s+WHERE\s+name\s*=\s*'[^']*'\s*\)\s*create\s+(unique\s+)?index\b", ";create $1index if not exists", I);
             sql = Regex.Replace(sql, @"\bIF\s+NOT\s+EXISTS\s*\(\s*SELECT\s+\*\s+FROM\s+sysobjects\s+WHERE\s+name\s*=\s*'([^']*)'\s*\)\s*create\s+table\s+\[?\1\]?(?=[\s(])", ";create table if not exists [$1]", I);
+            sql = Regex.Replace(sql, @"\bcreate\s+table\b[^;]*", m => Regex.Replace(m.Value, @"\b(?:n?varchar|n?char|text)\b(?:\s*\(\s*\w+\s*\))?", "$0 collate nocase", I), IS);
+            sql = Regex.Replace(sql, @"(\+\s*)?'((?:[^']|'')*)'(\s*\+)?", m => (m.Groups[1].Success ? "|| " : "") + Text(m.Groups[2].Value) + (m.Groups[3].Success ? " ||" : ""));
             sql = Regex.Replace(sql, @"\bint\s+identity\s*\(\s*1\s*,\s*1\s*\)\s+primary\s+key\b", "integer primary key", I);
             sql = Regex.Replace(sql, @"\bUPDATE\s+(\[?\w+\]?)\s+SET\b[^;]*", m => Regex.Replace(m.Value, @"(?<![\w.])" + Regex.Escape(m.Groups[1].Value) + @"\.(\w+\s*=)", "$1"), IS);
             return Top(sql);
+        }
+
+        /// <summary>A text literal; a date written as text ('2025-2-1', '2025-01-05 9:05:00') in the form dates are kept in, so that it compares as a date.</summary>
+        static string Text(string literal)
+        {
+            DateTime date;
+            return Regex.IsMatch(literal, @"^\d{4}-\d{1,2}-\d{1,2}(?: \d{1,2}:\d{2}(?::\d{2}(?:\.\d+)?)?)?$") && DateTime.TryParse(literal, CultureInfo.InvariantCulture, DateTimeStyles.None, out date)
+                ? "'" + FromDate(date) + "'" : "'" + literal + "'";
         }
 
         static string Top(string sql)
@@ -216,6 +265,7 @@ namespace LORVAVEX.Stubs
         public static DateTime ToDate(object value)
         {
             if (value is DateTime) return (DateTime)value;
+            if (value is long || value is int || value is double || value is decimal) return new DateTime(1900, 1, 1).AddDays(Convert.ToDouble(value));
             return DateTime.Parse(Convert.ToString(value, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
         }
 

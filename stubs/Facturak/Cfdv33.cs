@@ -27,6 +27,7 @@ namespace LORVAVEX.MINETRA.Satelites.Facturak.EntityObjects.cfdv3_3
             Complemento = new ComprobanteComplemento();
         }
 
+        public ComprobanteCfdiRelacionados CfdiRelacionados { get; set; }
         public ComprobanteEmisor Emisor { get; set; }
         public ComprobanteReceptor Receptor { get; set; }
         [XmlArray] [XmlArrayItem("Concepto", IsNullable = false)] public List<ComprobanteConcepto> Conceptos { get; set; }
@@ -71,6 +72,20 @@ namespace LORVAVEX.MINETRA.Satelites.Facturak.EntityObjects.cfdv3_3
         }
     }
 
+    /// <summary>The vouchers this one relates to (a credit note's invoices, a substitution), and how.</summary>
+    [XmlType(AnonymousType = true, Namespace = "http://www.sat.gob.mx/cfd/3")]
+    public class ComprobanteCfdiRelacionados
+    {
+        [XmlElement("CfdiRelacionado")] public List<ComprobanteCfdiRelacionadosCfdiRelacionado> CfdiRelacionado { get; set; }
+        [XmlAttribute] public string TipoRelacion { get; set; }
+    }
+
+    [XmlType(AnonymousType = true, Namespace = "http://www.sat.gob.mx/cfd/3")]
+    public class ComprobanteCfdiRelacionadosCfdiRelacionado
+    {
+        [XmlAttribute] public string UUID { get; set; }
+    }
+
     [XmlType(AnonymousType = true, Namespace = "http://www.sat.gob.mx/cfd/3")]
     public class ComprobanteEmisor
     {
@@ -83,11 +98,13 @@ namespace LORVAVEX.MINETRA.Satelites.Facturak.EntityObjects.cfdv3_3
     {
         [XmlAttribute] public string Rfc { get; set; }
         [XmlAttribute] public string Nombre { get; set; }
+        [XmlAttribute] public string UsoCFDI { get; set; }
     }
 
     [XmlType(AnonymousType = true, Namespace = "http://www.sat.gob.mx/cfd/3")]
     public class ComprobanteConcepto
     {
+        [XmlAttribute] public string ClaveProdServ { get; set; }
         [XmlAttribute] public string NoIdentificacion { get; set; }
         [XmlAttribute] public decimal Cantidad { get; set; }
         [XmlAttribute] public string ClaveUnidad { get; set; }

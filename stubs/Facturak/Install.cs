@@ -147,7 +147,7 @@ namespace LORVAVEX.MINETRA.Satelites.Facturak.Business
 
     public class CLS_ReciboBAL
     {
-        public CLS_BookStructure GetBookStructure(string assembly) { return Install.Book(assembly, "gRecibos", "Recibos de nomina", "ClaveNomina", "RFC", "NumEmpleado", "FechaPago:FECHA", "Total:NUMERO"); }
+        public CLS_BookStructure GetBookStructure(string assembly) { return Install.Book(assembly, "gRecibos", "Recibos de nomina", "ClaveNomina", "RFC", "NumEmpleado", "FechaPago:FECHA", "Total:NUMERO", "ComprobanteId:NUMERO"); }
         public int GetOrCreateDefaultFormatPrint() { return Install.Report("FormatoRecibo", "Formato de impresion del recibo de nomina", "SELECT * FROM gRecibos WHERE NUM_DOC = @NUM_DOC"); }
         public void VerifyDefaultStored() { }
         public void VerifyDefaultFunctions() { }

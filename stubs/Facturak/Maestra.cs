@@ -343,6 +343,12 @@ namespace LORVAVEX.MINETRA.Satelites.Facturak.Business
             info.EmisorRazonSocial = comprobante.Emisor.Nombre;
             info.ReceptorRFC = comprobante.Receptor.Rfc;
             info.ReceptorRazonSocial = comprobante.Receptor.Nombre;
+            info.ReceptorUsoCFDI = comprobante.Receptor.UsoCFDI;
+            if (comprobante.CfdiRelacionados != null)
+            {
+                info.CfdiRelacionadoTipoRelacion = comprobante.CfdiRelacionados.TipoRelacion;
+                info.CfdiRelacionadoUUID = string.Join(",", comprobante.CfdiRelacionados.CfdiRelacionado.Select(r => r.UUID));
+            }
             info.FormaDePago = comprobante.FormaPago;
             info.CondicionesDePago = comprobante.CondicionesDePago;
             info.Subtotal = comprobante.SubTotal;
@@ -351,7 +357,7 @@ namespace LORVAVEX.MINETRA.Satelites.Facturak.Business
             info.Iva = comprobante.Impuestos.Traslados.Where(t => t.Impuesto == "002").Sum(t => t.Importe);
             info.Detalle = comprobante.Conceptos.Select(c => new CLS_gComprobanteDetalleInfo
             {
-                Cantidad = c.Cantidad, ClaveUnidad = c.ClaveUnidad, NoIdentificacion = c.NoIdentificacion, Descripcion = c.Descripcion, valorUnitario = c.ValorUnitario,
+                ClaveProdServ = c.ClaveProdServ, Cantidad = c.Cantidad, ClaveUnidad = c.ClaveUnidad, NoIdentificacion = c.NoIdentificacion, Descripcion = c.Descripcion, valorUnitario = c.ValorUnitario,
                 Importe = c.Importe, DescuentoC = c.Descuento
             }).ToList();
             return Stamp(info, path);

@@ -179,7 +179,7 @@ namespace LORVAVEX.Stubs
                 case "NUMERO": return "decimal";
                 case "SINO": return "bit";
                 case "FECHA": return "datetime";
-                default: return "nvarchar";
+                default: return "nvarchar collate nocase";
             }
         }
 
@@ -207,9 +207,9 @@ namespace LORVAVEX.Stubs
                     structure.Template.BookId = book.Id;
                     Execute(connection, "update __books set TemplateId = @p1 where Id = @p0", book.Id, structure.Template.Save());
                 }
-                Table(connection, header, "NUM_DOC int primary key, CVE_BLOQ nvarchar, FHA_ALTA datetime, FHA_CAMBIO datetime, USUARIO nvarchar, NUMDOCPADRE int, BLQPADRE int, CONT_ENC int", fields.Where(f => f.SectionType != 'D'));
+                Table(connection, header, "NUM_DOC int primary key, CVE_BLOQ nvarchar collate nocase, FHA_ALTA datetime, FHA_CAMBIO datetime, USUARIO nvarchar collate nocase, NUMDOCPADRE int, BLQPADRE int, CONT_ENC int", fields.Where(f => f.SectionType != 'D'));
                 if (detail != null)
-                    Table(connection, detail, "NUM_DOC int, CONT_DET int, CVE_BLOQ nvarchar, FHA_ALTA datetime, FHA_CAMBIO datetime, USUARIO nvarchar", detailFields);
+                    Table(connection, detail, "NUM_DOC int, CONT_DET int, CVE_BLOQ nvarchar collate nocase, FHA_ALTA datetime, FHA_CAMBIO datetime, USUARIO nvarchar collate nocase", detailFields);
                 return created;
             }
         }

@@ -84,6 +84,18 @@ namespace AuditaNET.Core.Tests
         }
 
         [Fact]
+        public void CreditNote33KeepsItsRelatedInvoiceUseAndProductKey()
+        {
+            using (Install())
+            {
+                CLS_gMaestraInfo info = Import("cfdi33_egreso.xml");
+
+                DataTable voucher = Rows("select e.TipoRelacionSAT, e.CfdiRelacionadoUUIDSAT, e.ReceptorUsoCFDISAT, d.ClaveProdServ from gComprobanteSATENC e join gComprobanteSATDET d on d.NUM_DOC = e.NUM_DOC where e.IdgMaestraSAT = @Id", info.ID);
+                Assert.Equal(new object[] { "01", "1E7C5A3B-4D2F-4C8E-9B6A-5F4E3D2C1B04", "G02", "84111506" }, voucher.Rows[0].ItemArray);
+            }
+        }
+
+        [Fact]
         public void PaymentIsStoredWithItsRelatedDocument()
         {
             using (Install())

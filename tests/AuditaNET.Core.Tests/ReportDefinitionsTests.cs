@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Data;
 using System.Linq;
 using System.Text;
 using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer;
@@ -73,7 +75,11 @@ namespace AuditaNET.Core.Tests
             {
                 CLS_gMaestraSAT_BAL bal = new CLS_gMaestraSAT_BAL();
 
+                ImportTests.Import("cfdi32_ingreso.xml");
                 Assert.Equal(Resources.OlapCube20150804171813, CubeLayout("ResumenAnualClientSupplier", bal.CreateClientSupplierCube));
+                DataRow sale = SqlHelper.ExecuteDatatable(new CLS_ReportBAL().GetReport("GetResumenClientSuplier").SQLStatement, CONFIG.SystemConnectionString,
+                    new Hashtable { { "@ANIO", 2016 }, { "@ORIGEN", "" } }).Rows[0];
+                Assert.Equal(new object[] { "11_NOVIEMBRE", 3480.0 }, new object[] { sale["MES"], Convert.ToDouble(sale["TOTAL"]) });
                 Assert.True(bal.getClientSupplierResume() && bal.getClientSupplierResume());
                 Assert.Equal(1, Count("__procedures where name = 'AUDITANET_GET_CLIENTSUPPLIER_RESUME'"));
                 Assert.Equal(2, Count("__CLS_ReportQuestionInfo q join __CLS_ReportInfo r on r.Id = q.ReportId where r.Name = 'GetResumenClientSuplier'"));

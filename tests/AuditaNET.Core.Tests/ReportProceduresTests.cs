@@ -1,7 +1,10 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.Linq;
+using LORVAVEX.MINETRA.CoreFoundation.eBook.BusinessLayer;
 using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer;
+using LORVAVEX.MINETRA.Satelites.Facturak.Business;
 using LORVAVEX.PROCNASA.DataAccess;
 using Xunit;
 
@@ -32,6 +35,22 @@ namespace AuditaNET.Core.Tests
                     Rows("EXEC [DBO].[usp_AUDITANET_GET_VENTAS_POR_CLIENTE] @FechaInicial = '2016-01-01',@FechaFinal = '2019-12-31'", db.ConnectionString));
                 Assert.Equal(new[] { "Traslado IVA 1600", "Retencion ISR 1000" },
                     Rows("EXEC [DBO].[SP_AUD_GETIMPUESTOSXCOMPROBANTE] @gMaestraId = " + compra, db.ConnectionString));
+            }
+        }
+
+        [Fact]
+        public void PayrollAuditFindsAnImportedReceiptMissingFromTheSystem()
+        {
+            using (Database db = ImportTests.Install())
+            {
+                db.Install(new CLS_gMaestraBAL().GetBookStructure("AuditaNET"), new CLS_ComprobanteBAL().GetBookStructure("AuditaNET"), new CLS_ReciboBAL().GetBookStructure("AuditaNET"));
+                ImportTests.Import("cfdi33_nomina.xml");
+                new CLS_Reports_BAL().GetOrCreateReporteAuditoria3();
+
+                DataTable audit = SqlHelper.ExecuteDatatable(new CLS_ReportBAL().GetReport("AuditaNet_Auditoria3").SQLStatement, db.ConnectionString,
+                    new Hashtable { { "@ANIO", 2019 }, { "@MES", 1 }, { "@PORFECHATIMBRADO", 0 }, { "@ORIGEN", "Recibos de Nómina" } });
+                DataRow receipt = (DataRow)Assert.Single(audit.Rows);
+                Assert.Equal(new object[] { "0042", "No registrado" }, new[] { receipt["NumEmpleadoSAT"], receipt["Estatus"] });
             }
         }
     }

@@ -85,6 +85,8 @@ namespace AuditaNET.Core.Tests
                 var march = Assert.Single(dal.GetEntityObjectsByMesAño(3, 2024));
                 Assert.Equal(new object[] { 12, true, new DateTime(2024, 3, 5, 18, 30, 0) }, new object[] { march.TotalComprobantes, march.Descargado, march.FechaUltimoComprobante });
                 Assert.Null(dal.GetEntityObjectsByMesAño(5, 2024));
+                Assert.Equal(2, dal.GetEntityObjectsByFechaInicioYFin(new DateTime(2024, 3, 5), new DateTime(2024, 4, 1), "Emitidos", "Recibidos").Count);
+                Assert.Null(dal.GetEntityObjectsByFechaInicioYFin(new DateTime(2024, 3, 6), new DateTime(2024, 3, 31), "Emitidos", "Recibidos"));
             }
         }
 
