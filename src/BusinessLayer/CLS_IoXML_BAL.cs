@@ -390,6 +390,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                                                 break;
                                         }
                                     }
+                                    ComercioExterior.Propietario = propietarioInfo;
                                 }
 
                                 //Receptor
@@ -1237,6 +1238,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                                                 break;
                                         }
                                     }
+                                    ComercioExterior.Propietario = propietarioInfo;
                                 }
 
                                 //Receptor

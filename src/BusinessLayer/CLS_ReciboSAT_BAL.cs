@@ -265,6 +265,38 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
             CLS_BookStructure_BAL.AddColumn(columns, f.TipoPercepcion_Deduccion, "Tipo de Percepcion o Deduccion", "TEXTO");
             CLS_BookStructure_BAL.AddColumn(columns, f.ComprobanteBookId, "Book del Comprobante", "NUMERO");
             CLS_BookStructure_BAL.AddColumn(columns, f.ComprobanteId, "Comprobante", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.IdOperation, "Operacion", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.IdBitacora, "Bitacora", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.Procesado, "Procesado", "SINO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.IsCanceled, "Cancelado", "SINO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.IsInGuardata, "En Guardata", "SINO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.TipoMovimiento, "Tipo de Movimiento", "TEXTO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.Clave, "Clave", "TEXTO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.Concepto, "Concepto", "TEXTO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.ImporteGravado, "Importe Gravado", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.ImporteExento, "Importe Exento", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.AccionValorMercado, "Valor de Mercado de las Acciones", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.AccionPrecioAlOtorgarse, "Precio de las Acciones al Otorgarse", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.JubilacionTotalPagado, "Jubilacion Total Pagado", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.JubilacionTotalPacialidad, "Jubilacion Total Parcialidad", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.JubilacionMontoDiario, "Jubilacion Monto Diario", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.JubilacionIngresoAcumulable, "Jubilacion Ingreso Acumulable", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.JubilacionIngresoNoAcumulable, "Jubilacion Ingreso No Acumulable", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.SeparacionTotalPagado, "Separacion Total Pagado", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.SeparacionNumAniosServicio, "Separacion Anios de Servicio", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.SeparacionUltimoSueldoMensOrd, "Separacion Ultimo Sueldo Mensual Ordinario", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.SeparacionIngresoAcumulable, "Separacion Ingreso Acumulable", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.SeparacionIngresoNoAcumulable, "Separacion Ingreso No Acumulable", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.TipoOtroPago, "Tipo de Otro Pago", "TEXTO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.OtroPagoClave, "Clave de Otro Pago", "TEXTO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.OtroPagoConcepto, "Concepto de Otro Pago", "TEXTO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.OtroPagoImporte, "Importe de Otro Pago", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.OtroPagoSubsidioCausado, "Subsidio Causado", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.CompensacionSaldoAFavor, "Compensacion de Saldo a Favor", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.CompensacionAnio, "Anio de la Compensacion", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.CompensacionRemanenteSalFav, "Remanente del Saldo a Favor", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.ImporteMonetario, "Importe Monetario", "NUMERO");
+            CLS_BookStructure_BAL.AddColumn(columns, f.DeduccionImporte, "Importe de Deduccion", "NUMERO");
 
             return CLS_BookStructure_BAL.GetBookStructure(_AssemblyName, m_ReciboDAL.BookName, "Recibos de Nomina SAT",
                 "Book para almacenar los recibos de nomina de los CFDI del SAT.", TemplateVersion, columns);

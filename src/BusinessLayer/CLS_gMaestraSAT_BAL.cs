@@ -1158,8 +1158,8 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
             idpago = DAL.GetFolio("ComplementosPagosPagoSAT", idpago);
             idpagodoc = DAL.GetFolio("ComplementosPagosDoctoRelacionadoSAT", idpagodoc);
             idpagoimp = DAL.GetFolio("ComplementosPagosImpuestosSAT", idpagoimp);
-            idpagoimpret = DAL.GetFolio("ComplementosPagosTrasladoSAT", idpagoimpret);
-            idpagoimptras = DAL.GetFolio("ComplementosPagosRetencionSAT", idpagoimptras);
+            idpagoimpret = DAL.GetFolio("ComplementosPagosRetencionSAT", idpagoimpret);
+            idpagoimptras = DAL.GetFolio("ComplementosPagosTrasladoSAT", idpagoimptras);
             idbitacora = DAL.GetFolio("gBitacoraSAT", idbitacora);
             idrecibo = DAL.GetFolio("gRecibosSAT", idrecibo);
             foreach (DataRow dr in dtGmaestrasat.Rows)

@@ -78,7 +78,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
         /// <summary>
         /// Agrega el CFDI a las tablas del lote (importacion masiva) con numeros locales, como
         /// CLS_SATProcess_DAL.BuildDataSATBooks, que es quien arma los renglones; los contadores
-        /// regresan avanzados.
+        /// regresan avanzados. Si BuildDataSATBooks regresa un error, lo lanza como excepcion.
         /// </summary>
         public string Save3(CLS_gMaestraInfo gMaestraInfo, CLS_gComprobanteInfo gComprobanteInfo, List<CLS_ImpuestosTrasladosInfo> Traslados,
             List<CLS_ImpuestosRetencionesInfo> Retenciones, ref DataTable dtGmaestrasat, ref DataTable dtComprobantesH, ref DataTable dtComprobantesD,
@@ -111,6 +111,8 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
             idpagoimp = Lote.IdPagoImpuesto;
             idpagoimpret = Lote.IdPagoRet;
             idpagoimptras = Lote.IdPagoTras;
+            if (!string.IsNullOrEmpty(Error))
+                throw new Exception(Error);
             return Error;
         }
 
@@ -286,7 +288,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
         private string Importe(string Column)
         {
             CLS_gMaestraInfo.FieldNames Names = FieldName;
-            return string.Format("SUM(CASE WHEN {0} = 'egreso' THEN -1 ELSE 1 END * {1} * CASE WHEN ifnull({2}, 0) = 0 THEN 1 ELSE {2} END)", Names.TipoComprobante, Column, Names.TipoDeCambio);
+            return string.Format("SUM(CASE WHEN {0} = 'egreso' THEN -1 ELSE 1 END * {1} * CASE WHEN isnull({2}, 0) = 0 THEN 1 ELSE {2} END)", Names.TipoComprobante, Column, Names.TipoDeCambio);
         }
 
         private string Totales()
@@ -302,7 +304,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
         public DataTable GetResumenAnual(int Anio, string Origen)
         {
             CLS_gMaestraInfo.FieldNames Names = FieldName;
-            DataTable Resumen = SqlHelper.ExecuteDatatable(string.Format("SELECT {0} AS Mes, {1} FROM {2} WHERE NUM_DOC > 0 AND {3} = @Anio AND {4} = @Origen AND ifnull({5}, 0) = 0 GROUP BY {0}",
+            DataTable Resumen = SqlHelper.ExecuteDatatable(string.Format("SELECT {0} AS Mes, {1} FROM {2} WHERE NUM_DOC > 0 AND {3} = @Anio AND {4} = @Origen AND isnull({5}, 0) = 0 GROUP BY {0}",
                 Names.Mes, Totales(), GetTableName(BookName), Names.Año, Names.Origen, Names.Cancelado),
                 ConnectionString, new Hashtable() { { "@Anio", Anio }, { "@Origen", Origen } });
             return OrdenarPorMes(Resumen);
@@ -324,9 +326,9 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
         public DataTable GetResumenMensual(int Anio, int Mes, bool MostrarCancelados, string Origen)
         {
             CLS_gMaestraInfo.FieldNames Names = FieldName;
-            return SqlHelper.ExecuteDatatable(string.Format("SELECT CASE WHEN {0} = 'Clientes' THEN {1} ELSE {2} END AS RFC, CASE WHEN {0} = 'Clientes' THEN {3} ELSE {4} END AS RazonSocial, {5} FROM {6} "
-                + "WHERE NUM_DOC > 0 AND {7} = @Anio AND {8} = @Mes AND {0} = @Origen AND (@MostrarCancelados = 1 OR ifnull({9}, 0) = 0) GROUP BY 1, 2 ORDER BY Total DESC",
-                Names.Origen, Names.RFCReceptor, Names.RFCEmisor, Names.RazonSocialReceptor, Names.RazonSocialEmisor, Totales(), GetTableName(BookName), Names.Año, Names.Mes, Names.Cancelado),
+            return SqlHelper.ExecuteDatatable(string.Format("SELECT CASE WHEN {0} = 'Proveedores' THEN {1} ELSE {2} END AS RFC, CASE WHEN {0} = 'Proveedores' THEN {3} ELSE {4} END AS RazonSocial, {5} FROM {6} "
+                + "WHERE NUM_DOC > 0 AND {7} = @Anio AND {8} = @Mes AND {0} = @Origen AND (@MostrarCancelados = 1 OR isnull({9}, 0) = 0) GROUP BY CASE WHEN {0} = 'Proveedores' THEN {1} ELSE {2} END, CASE WHEN {0} = 'Proveedores' THEN {3} ELSE {4} END ORDER BY Total DESC",
+                Names.Origen, Names.RFCEmisor, Names.RFCReceptor, Names.RazonSocialEmisor, Names.RazonSocialReceptor, Totales(), GetTableName(BookName), Names.Año, Names.Mes, Names.Cancelado),
                 ConnectionString, new Hashtable() { { "@Anio", Anio }, { "@Mes", Meses[Mes - 1] }, { "@Origen", Origen }, { "@MostrarCancelados", MostrarCancelados ? 1 : 0 } });
         }
 
@@ -363,10 +365,9 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
         {
             CLS_gMaestraInfo.FieldNames Names = FieldName;
             string Fecha = FechaPago == "FechaPago" ? Names.FechaPago : Names.FechaTimbrado;
-            string RFC = PorRFC ? string.Format(", CASE WHEN {0} = 'Clientes' THEN {1} ELSE {2} END AS RFC", Names.Origen, Names.RFCReceptor, Names.RFCEmisor) : "";
-            string Grupo = PorRFC ? "1, 2" : "1";
-            return SqlHelper.ExecuteDatatable(string.Format("SELECT month({0}) AS Mes{6}, COUNT(*) AS Pagos, SUM({1}) AS Monto FROM {2} WHERE NUM_DOC > 0 AND year({0}) = @Anio AND {3} = @Origen AND {4} = 'pago' AND ifnull({5}, 0) = 0 GROUP BY {7} ORDER BY {7}",
-                Fecha, Names.MontoPago, GetTableName(BookName), Names.Origen, Names.TipoComprobante, Names.Cancelado, RFC, Grupo),
+            string RFC = PorRFC ? string.Format(", CASE WHEN {0} = 'Proveedores' THEN {1} ELSE {2} END", Names.Origen, Names.RFCEmisor, Names.RFCReceptor) : "";
+            return SqlHelper.ExecuteDatatable(string.Format("SELECT month({0}) AS Mes{6}{7}, COUNT(*) AS Pagos, SUM({1}) AS Monto FROM {2} WHERE NUM_DOC > 0 AND year({0}) = @Anio AND {3} = @Origen AND {4} = 'pago' AND isnull({5}, 0) = 0 GROUP BY month({0}){6} ORDER BY month({0}){6}",
+                Fecha, Names.MontoPago, GetTableName(BookName), Names.Origen, Names.TipoComprobante, Names.Cancelado, RFC, PorRFC ? " AS RFC" : ""),
                 ConnectionString, new Hashtable() { { "@Anio", Anio }, { "@Origen", Origen } });
         }
 
@@ -397,7 +398,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
         public bool SetCodeToProduct()
         {
             string Detalle = new CLS_MAESTRA() { ConnectionString = ConnectionString }.GetDetailTableName("gComprobanteSATENC");
-            SqlHelper.ExecuteNonQuery(string.Format("UPDATE {0} SET ClaveProducto = noIdentificacion WHERE ifnull(ClaveProducto, '') = ''", Detalle), ConnectionString);
+            SqlHelper.ExecuteNonQuery(string.Format("UPDATE {0} SET ClaveProducto = noIdentificacion WHERE isnull(ClaveProducto, '') = ''", Detalle), ConnectionString);
             return true;
         }
 
@@ -417,12 +418,12 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
         }
 
         /// <summary>
-        /// El ultimo folio (NUM_DOC) usado del book; los renglones nuevos del lote se numeran a
+        /// El primer folio (NUM_DOC) libre del book; los renglones nuevos del lote se numeran a
         /// partir de el. count es cuantos folios ocupara el lote.
         /// </summary>
         public int GetFolio(string Book, int count)
         {
-            return Convert.ToInt32(SqlHelper.ExecuteScalar(string.Format("SELECT ifnull(max(abs(NUM_DOC)), 0) FROM {0}", GetTableName(Book)), ConnectionString));
+            return Convert.ToInt32(SqlHelper.ExecuteScalar(string.Format("SELECT isnull(max(abs(NUM_DOC)), 0) + 1 FROM {0}", GetTableName(Book)), ConnectionString));
         }
 
         /// <summary>
@@ -445,7 +446,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
         /// </summary>
         public void Updbloq(string Book, string Block)
         {
-            SqlHelper.ExecuteNonQuery(string.Format("UPDATE {0} SET CVE_BLOQ = @Block WHERE ifnull(CVE_BLOQ, '') = ''", BlockTable(Book, Block)), ConnectionString,
+            SqlHelper.ExecuteNonQuery(string.Format("UPDATE {0} SET CVE_BLOQ = @Block WHERE isnull(CVE_BLOQ, '') = ''", BlockTable(Book, Block)), ConnectionString,
                 new Hashtable() { { "@Block", Block } });
         }
     }

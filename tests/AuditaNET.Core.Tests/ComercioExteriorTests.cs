@@ -1,5 +1,6 @@
 using System.Data;
 using System.Linq;
+using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer;
 using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer.Complementos.ComercioExterior;
 using LORVAVEX.PROCNASA.DataAccess;
 using Xunit;
@@ -27,6 +28,16 @@ namespace AuditaNET.Core.Tests
                     string.Join(" ", from party in new[] { "Emisor", "Receptor", "Destinatario" } from field in address.Split(' ') select party + field));
                 AssertColumns(db, "ComercioExteriorMercanciaSAT", system + "NoIdentificacionSAT FraccionArancelariaSAT UnidadAduanaSAT CantidadAduanaSAT ValorUnitarioAduanaSAT ValorDolaresSAT");
                 AssertColumns(db, "MercanciaDescripcionEspecificaSAT", system + "MarcaSAT ModeloSAT SubModeloSAT NumeroSerieSAT");
+            }
+        }
+
+        [Fact]
+        public void ComplementReadFromTheFileHoldsItsOwner()
+        {
+            using (ImportTests.Install())
+            {
+                ImportTests.Import("cfdi33_cce11.xml");
+                Assert.Equal("987654321", Assert.Single(new CLS_IoXML_BAL().GetComercioExteriorList()).Propietario.NumRegIdTrib);
             }
         }
 

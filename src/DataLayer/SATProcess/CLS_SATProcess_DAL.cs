@@ -1411,7 +1411,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.SATProcess
                 foreach (DataRow dr in BooksList.Find(x => x.BookName == "MercanciaDescripcionEspecificaSAT").DataContent.Rows)
                 {
                     dr["NUM_DOC"] = IdMercanciaDescripcionEspecificaSAT + (Convert.ToInt32(dr["NUM_DOC"].ToString()));
-                    dr["OperacionIdSAT"] = IdComercioExteriorSAT + (Convert.ToInt32(dr["OperacionIdSAT"].ToString()));
+                    dr["OperacionIdSAT"] = IdComercioExteriorMercanciaSAT + (Convert.ToInt32(dr["OperacionIdSAT"].ToString()));
                 }
 
                 //Insert Data

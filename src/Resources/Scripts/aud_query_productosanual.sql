@@ -1,6 +1,6 @@
 SELECT m.AnioSAT AS Anio, m.MesSAT AS Mes, m.OrigenSAT AS Origen,
-       CASE WHEN m.OrigenSAT = 'Clientes' THEN m.RFCReceptorSAT ELSE m.RFCEmisorSAT END AS RFC,
-       CASE WHEN m.OrigenSAT = 'Clientes' THEN m.RazonSocialReceptorSAT ELSE m.RazonSocialEmisorSAT END AS RazonSocial,
+       CASE WHEN m.OrigenSAT = 'Proveedores' THEN m.RFCEmisorSAT ELSE m.RFCReceptorSAT END AS RFC,
+       CASE WHEN m.OrigenSAT = 'Proveedores' THEN m.RazonSocialEmisorSAT ELSE m.RazonSocialReceptorSAT END AS RazonSocial,
        isnull(d.ClaveProducto, d.noIdentificacion) AS Clave, d.Descripcion AS Producto, d.unidad AS Unidad,
        d.Cantidad AS Cantidad, d.Importe AS Importe
 FROM gMaestraSAT m

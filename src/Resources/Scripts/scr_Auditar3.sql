@@ -1,6 +1,6 @@
 SELECT s.UUIDSAT AS UUID, s.OrigenSAT AS Origen, s.TipoComprobanteSAT AS TipoComprobante, s.SerieSAT AS Serie, s.FolioSAT AS Folio,
-       CASE WHEN s.OrigenSAT = 'Clientes' THEN s.RFCReceptorSAT ELSE s.RFCEmisorSAT END AS RFC,
-       CASE WHEN s.OrigenSAT = 'Clientes' THEN s.RazonSocialReceptorSAT ELSE s.RazonSocialEmisorSAT END AS RazonSocial,
+       CASE WHEN s.OrigenSAT = 'Proveedores' THEN s.RFCEmisorSAT ELSE s.RFCReceptorSAT END AS RFC,
+       CASE WHEN s.OrigenSAT = 'Proveedores' THEN s.RazonSocialEmisorSAT ELSE s.RazonSocialReceptorSAT END AS RazonSocial,
        CASE WHEN @PORFECHATIMBRADO = 1 THEN s.FechaTimbradoSAT ELSE s.FechaFacturacionSAT END AS Fecha,
        s.TotalSAT AS TotalSAT, cs.TotalSAT AS TotalComprobanteSAT, g.Total AS TotalSistema, c.Total AS TotalComprobanteSistema,
        rs.NumEmpleadoSAT AS NumEmpleadoSAT, r.NumEmpleado AS NumEmpleadoSistema,
