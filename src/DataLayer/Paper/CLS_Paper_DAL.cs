@@ -874,14 +874,14 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
                 {
                     foreach (System.Data.DataRow row in dte.Rows)
                     {
-                        if (!System.IO.Directory.Exists(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "eFactTMP1")))
+                        if (!System.IO.Directory.Exists(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath + @"\eFactTMP1\")))
                         {
-                            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "eFactTMP1"));
+                            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath + @"\eFactTMP1\"));
                         }
                         // Crear consulta para trasladar documentos de la BD al xml en la carpeta temporal
                         string strEXML = row["XmlSAT"].ToString().Trim();
                         // Escribe el XML temporal en la ruta de trabajo                       
-                        rutaXML = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "eFactTMP1", string.Format("{0}{1}{2}{3}.xml", "xmltmp", System.DateTime.Now.Hour, System.DateTime.Now.Minute, System.DateTime.Now.Second));
+                        rutaXML = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath + @"\eFactTMP1\", string.Format("{0}{1}{2}{3}.xml", "xmltmp", System.DateTime.Now.Hour, System.DateTime.Now.Minute, System.DateTime.Now.Second));
                         strEXML = System.Text.RegularExpressions.Regex.Replace(strEXML, @">\s+<", @"><");
 
                         System.IO.StreamWriter sw = new System.IO.StreamWriter(rutaXML);
@@ -1044,7 +1044,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
                     }
                     try
                     {
-                        System.IO.Directory.Delete(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "eFactTMP1"));
+                        System.IO.Directory.Delete(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath + @"\eFactTMP1\"));
                     }
                     catch
                     {
