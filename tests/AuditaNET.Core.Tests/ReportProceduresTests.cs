@@ -53,5 +53,20 @@ namespace AuditaNET.Core.Tests
                 Assert.Equal(new object[] { "0042", "No registrado" }, new[] { receipt["NumEmpleadoSAT"], receipt["Estatus"] });
             }
         }
+
+        [Fact]
+        public void AnnualPaymentsReportTotalsAnImportedPaymentByMonth()
+        {
+            using (Database db = ImportTests.Install())
+            {
+                ImportTests.Import("cfdi33_pago.xml");
+                new CLS_Reports_BAL().GetOrCreateResumenAnualPagos();
+
+                DataTable report = SqlHelper.ExecuteDatatable(new CLS_ReportBAL().GetReport("AuditaNet_ResumenAnualPagos").SQLStatement, db.ConnectionString,
+                    new Hashtable { { "@ANIO", 2019 }, { "@ORIGEN", "Clientes" }, { "@INICIALES", "ADM" }, { "@FECHAPAGO", "FechaPago" } });
+                DataRow april = (DataRow)Assert.Single(report.Rows);
+                Assert.Equal(new object[] { 4, 1, 5800.0 }, new object[] { Convert.ToInt32(april["Mes"]), Convert.ToInt32(april["Pagos"]), Convert.ToDouble(april["Monto"]) });
+            }
+        }
     }
 }

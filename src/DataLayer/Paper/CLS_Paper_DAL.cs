@@ -973,6 +973,8 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
                                         {
                                             foreach (DataRow dr in ds1.Tables["DoctoRelacionado"].Rows)
                                             {
+                                                if (dr1["Pago_id"].ToString() != dr["Pago_id"].ToString())
+                                                    continue;
                                                 string IdDocumentoSAT = string.Empty;
                                                 string SerieSAT = string.Empty;
                                                 string FolioSAT = string.Empty;
