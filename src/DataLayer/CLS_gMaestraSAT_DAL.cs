@@ -222,7 +222,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
                 Add(Fields, "CtaBeneficiarioSAT", Pago.CtaBeneficiario ?? string.Empty);
                 Add(Fields, "TipoCadPagoSAT", Pago.TipoCadPago ?? string.Empty);
                 Add(Fields, "CertPagoSAT", Pago.CertPago ?? string.Empty);
-                Add(Fields, "CadPagoSAT", Pago.CadPago);
+                Add(Fields, "CadPagoSAT", Pago.CadPago ?? string.Empty);
                 Add(Fields, "SelloPagoSAT", Pago.SelloPago ?? string.Empty);
                 Add(Fields, "RFCSAT", Pago.RFC ?? string.Empty);
                 int IdPago = Functions.InsertinBook("ComplementosPagosPagoSAT", Fields, null, ConnectionString);

@@ -90,14 +90,18 @@ namespace AuditaNET.Core.Tests
         [Fact]
         public void RelatedDocumentsGoBackUnderTheirOwnPaymentOfAFileImportedAlone()
         {
-            using (Database db = ImportTests.Install())
+            // Two payments with the SPEI fields, and one payment without them (its CadPago absent).
+            foreach (var (file, expected) in new[] { ("cfdi33_pagos2.xml", new[] { "310 5800.00", "311 2320.00" }), ("cfdi33_pago.xml", new[] { "310 5800.00" }) })
             {
-                ImportTests.Import("cfdi33_pagos2.xml");
-                SqlHelper.ExecuteNonQuery("update ComplementosPagosDoctoRelacionadoSAT set OperacionIdSAT = 0", db.ConnectionString);
+                using (Database db = ImportTests.Install())
+                {
+                    ImportTests.Import(file);
+                    SqlHelper.ExecuteNonQuery("update ComplementosPagosDoctoRelacionadoSAT set OperacionIdSAT = 0", db.ConnectionString);
 
-                Assert.Equal(1, new CLS_Paper_DAL().CorregirDocumentosRelacionados(DateTime.Now.Year, DateTime.Now.Month));
-                Assert.Equal(new[] { "310 5800.00", "311 2320.00" }, Lines(SqlHelper.ExecuteDatatable("select d.FolioSAT || ' ' || coalesce(p.MontoSAT, '-') as Docto from ComplementosPagosDoctoRelacionadoSAT d" +
-                    " left join ComplementosPagosPagoSAT p on p.NUM_DOC = d.OperacionIdSAT order by d.FolioSAT", db.ConnectionString), "Docto"));
+                    Assert.Equal(1, new CLS_Paper_DAL().CorregirDocumentosRelacionados(DateTime.Now.Year, DateTime.Now.Month));
+                    Assert.Equal(expected, Lines(SqlHelper.ExecuteDatatable("select d.FolioSAT || ' ' || coalesce(p.MontoSAT, '-') as Docto from ComplementosPagosDoctoRelacionadoSAT d" +
+                        " left join ComplementosPagosPagoSAT p on p.NUM_DOC = d.OperacionIdSAT order by d.FolioSAT", db.ConnectionString), "Docto"));
+                }
             }
         }
 
