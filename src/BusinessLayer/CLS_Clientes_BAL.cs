@@ -430,8 +430,8 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                 // File.Exists as false and skip the button.
                 switch (btn)
                 {
-                    case "BtnVerRPT": Resources.Reports_icon.Save(vImgFullPath); break;
-                    case "BtnVerXML": Resources.XML_Data_2.Save(vImgFullPath); break;
+                    case "BtnVerRPT": using (System.Drawing.Bitmap icon = Resources.Reports_icon) icon.Save(vImgFullPath); break;
+                    case "BtnVerXML": using (System.Drawing.Bitmap icon = Resources.XML_Data_2) icon.Save(vImgFullPath); break;
                 }
 
                 return vImgFullPath;

@@ -120,8 +120,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
         }
 
         /// <summary>
-        /// Five header fields at X 5 with Y 5, 26, 47, 68, 88; tipoFactor reuses TabIndex 10 with
-        /// impuesto, so their tab order depends on how ties are resolved.
+        /// Five header fields at X 5 with Y 5, 26, 47, 68, 88, tabbed in that order.
         /// </summary>
         public CLS_Template_Field_Collection GetFieldCollectionStructure()
         {
@@ -195,7 +194,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
             column.isMandatory = true;
             column.Length = 250;
             column.SectionType = 'E';
-            column.TabIndex = 10;
+            column.TabIndex = 25;
             columns.Add(column);
 
             return columns;

@@ -393,10 +393,10 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                 switch (btn)
                 {
                     case "BtnVerRPT":
-                        Resources.Reports_icon.Save(path);
+                        using (System.Drawing.Bitmap icon = Resources.Reports_icon) icon.Save(path);
                         break;
                     case "BtnVerXML":
-                        Resources.XML_Data_2.Save(path);
+                        using (System.Drawing.Bitmap icon = Resources.XML_Data_2) icon.Save(path);
                         break;
                     // Any other key writes no file but still returns a path. Callers check
                     // File.Exists on that path and then skip saving the button.

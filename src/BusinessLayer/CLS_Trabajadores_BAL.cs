@@ -153,7 +153,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                     Directory.CreateDirectory(path);
                 }
 
-                LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Properties.Resources.Reports_icon.Save(fullPath);
+                using (System.Drawing.Bitmap icon = LORVAVEX.MINETRA.Satelites.AuditaNET.Core.Properties.Resources.Reports_icon) icon.Save(fullPath);
                 return fullPath;
             }
             catch (Exception ex)

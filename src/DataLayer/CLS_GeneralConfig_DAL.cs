@@ -48,7 +48,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
             // while the other methods look up the header table through CLS_MAESTRA first.
             string Sql = string.Format("select top 1 * from {1} where {0} > 0 order by {0} desc;", "NUM_DOC", BookName);
 
-            DataTable dt = SqlHelper.ExecuteDatatable(Sql, LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString);
+            DataTable dt = SqlHelper.ExecuteDatatable(Sql, ConnectionString);
 
             if (dt != null && dt.Rows.Count > 0)
                 return GetGeneralConfigInfo(dt.Rows[0]);

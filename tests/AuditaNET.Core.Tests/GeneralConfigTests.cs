@@ -28,6 +28,9 @@ namespace AuditaNET.Core.Tests
                 var changed = bal.GetGeneralConfigInfo();
                 Assert.Equal("/data/xml", changed.ImportXMLPath);
                 Assert.True(changed.AutoImmportClient);
+                LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = string.Empty;
+                Assert.Equal("/data/xml", dal.GetGeneralConfigInfo().ImportXMLPath);
+                LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString = db.ConnectionString;
 
                 Assert.Equal(1, dal.Delete(info.Id));
                 Assert.Null(bal.GetGeneralConfigInfo());

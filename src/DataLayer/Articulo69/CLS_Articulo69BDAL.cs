@@ -934,8 +934,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Articulo69
 
         /// <summary>
         /// Suppliers are checked first, so an RFC present in both books reports "Proveedores". The
-        /// method returns an empty string when the RFC is in neither book and also on any error,
-        /// because exceptions are swallowed.
+        /// method returns an empty string when the RFC is in neither book; an error is thrown.
         /// </summary>
         public string ValidarOrigenRFC(string RFC)
         {
@@ -977,9 +976,9 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Articulo69
 
                 return string.Empty;
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                return string.Empty;
+                throw new Exception(string.Format("CLS_Articulo69BDAL.ValidarOrigenRFC: {0}", e.Message));
             }
         }
 

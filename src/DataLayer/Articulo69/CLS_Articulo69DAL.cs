@@ -918,9 +918,9 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Articulo69
 
                 return string.Empty;
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                return string.Empty;
+                throw new Exception(string.Format("CLS_Articulo69DAL.ValidarOrigenRFC: {0}", e.Message));
             }
         }
         /// <summary>
