@@ -70,12 +70,13 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
         public static List<CLS_ComercioExteriorSATInfo> ComercioExteriorList { get; set; }
 
         /// <summary>
-        /// Loads a version 3.2 document from disk and hands it to the parsing overload. Because
-        /// BitacoraInfo is passed on by value, a log object created there when this one is null
-        /// never reaches the caller.
+        /// Loads a version 3.2 document from disk and hands it to the parsing overload. A null
+        /// log is created here, so the one the parsing overload fills reaches the caller.
         /// </summary>
         public CLS_gMaestraInfo GetXMLInfo(string FilePath, ref CLS_BitacoraInfo BitacoraInfo)
         {
+            if (BitacoraInfo == null)
+                BitacoraInfo = new CLS_BitacoraInfo();
             return GetXMLInfo(new CLS_gMaestraInfo(), Comprobante.LoadFromFile(FilePath), BitacoraInfo);
         }
 
@@ -297,10 +298,9 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                                 //Emisor
                                 foreach (XmlNode emisorElement in any.GetElementsByTagName("cce11:Emisor"))
                                 {
-                                    // A new emisor is built for each Emisor element. It is
-                                    // attached to the complement only inside the Domicilio
-                                    // attribute loop, so an emisor with no address, or one whose
-                                    // address has no attributes, is never attached.
+                                    // A new emisor is built for each Emisor element and attached
+                                    // to the complement once its address has been read, with or
+                                    // without one.
                                     var emisorInfo = new CLS_EmisorSATInfo();
 
                                     foreach (XmlAttribute emisorAttribute in emisorElement.Attributes)
@@ -370,6 +370,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                                             }
                                         }
                                     }
+                                    ComercioExterior.Emisor = emisorInfo;
                                 }
 
                                 //Propietario
@@ -460,6 +461,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                                             }
                                         }
                                     }
+                                    ComercioExterior.Receptor = receptorInfo;
                                 }
 
                                 //Destinatario
@@ -1167,8 +1169,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                                         }
                                     }
 
-                                    // As in 3.2, the emisor is attached only while its address
-                                    // attributes are read.
+                                    // As in 3.2, the emisor is attached once its address is read.
                                     foreach (XmlNode emisorChildNode in emisorElement.ChildNodes)
                                     {
                                         if (emisorChildNode.Name == "cce11:Domicilio")
@@ -1218,6 +1219,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                                             }
                                         }
                                     }
+                                    ComercioExterior.Emisor = emisorInfo;
                                 }
 
                                 //Propietario
@@ -1308,6 +1310,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                                             }
                                         }
                                     }
+                                    ComercioExterior.Receptor = receptorInfo;
                                 }
 
                                 //Destinatario

@@ -95,7 +95,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
             if (nomina != null)
             {
                 gMaestraInfo.ClaveNomina = m_ReciboDAL.FillRecibo12SAT(nomina, comprobante, gMaestraInfo.uuid).Rows[0][m_ReciboDAL.FieldName.ClaveNomina].ToString();
-                gMaestraInfo.PeriodicidadPago = nomina.Receptor.PeriodicidadPago;
+                gMaestraInfo.PeriodicidadPago = nomina.Receptor == null ? string.Empty : nomina.Receptor.PeriodicidadPago;
                 gMaestraInfo.FechaPago = nomina.FechaPago;
                 gMaestraInfo.MontoPago = comprobante.total;
             }

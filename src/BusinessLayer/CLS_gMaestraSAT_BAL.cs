@@ -199,8 +199,8 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                                     }
                                 }
                                 // Runs even when no PDF was found, so the record is written a
-                                // second time right after the insert.
-                                gMaestraDAL.Update(gMaestraInfo, new CLS_gMaestraInfo.FieldNames());
+                                // second time right after the insert, with the same SAT mapping.
+                                gMaestraDAL.Update(gMaestraInfo, ((CLS_gMaestraInfo.FieldNames)new CLS_gMaestraSATFieldNames()));
                             }
                         }
                         return Id;
@@ -1237,7 +1237,8 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
             try
             {
                 // err always names the step that was running. If a step throws, the log entry
-                // below records that name, and the remaining steps are skipped.
+                // below records that name, the remaining steps are skipped and the error is
+                // thrown on.
                 err = "gBitacoraSAT";
                 // The second argument selects the block of the target book. Voucher headers and
                 // details are both loaded into gComprobanteSATENC, as blocks 1 and 2.
@@ -1293,6 +1294,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer
                 bit.Usuario = gUsuario.Login;
                 bit.Evento = "Importación";
                 clsBit.Save(bit);
+                throw;
             }
         }
         /// <summary>

@@ -62,7 +62,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
             string _sql = string.Format("UPDATE {0} SET {0}.COMPROBANTEBOOKIDSAT={2}, {0}.COMPROBANTEIDSAT=(SELECT TOP 1 {1}.NUM_DOC FROM {1} WHERE {1}.UUIDSAT='{4}' AND {1}.NUM_DOC > 0) WHERE {0}.NUM_DOC > 0 AND {0}.CLAVENOMINASAT='{3}';", this.HeaderTableName, TablaEnc, nBookId, safeClaveNomina, safeUuid);
 
             _sql += "\n" + string.Format("UPDATE {0} SET ClaveNominaSAT='{1}' WHERE UUIDSAT='{2}' ;", _AyB_TablaName, safeClaveNomina, safeUuid);
-            SqlHelper.ExecuteNonQuery(_sql, LORVAVEX.PROCNASA.GLOBAL.CONFIG.SystemConnectionString);
+            SqlHelper.ExecuteNonQuery(_sql, this.ConnectionString);
 
         }
 
@@ -74,9 +74,9 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
 
             row["VersionSAT"] = Nomina.Version;
             row["TipoNominaSAT"] = Nomina.TipoNomina;
-            row["FechaPagoSAT"] = Nomina.FechaPago.Year < 1753 ? DateTime.MinValue : Nomina.FechaPago;
-            row["FechaInicialPagoSAT"] = Nomina.FechaInicialPago.Year < 1753 ? DateTime.MinValue : Nomina.FechaInicialPago;
-            row["FechaFinalPagoSAT"] = Nomina.FechaFinalPago.Year < 1753 ? DateTime.MinValue : Nomina.FechaFinalPago;
+            row["FechaPagoSAT"] = Nomina.FechaPago.Year < 1753 ? new DateTime(1754, 1, 1) : Nomina.FechaPago;
+            row["FechaInicialPagoSAT"] = Nomina.FechaInicialPago.Year < 1753 ? new DateTime(1754, 1, 1) : Nomina.FechaInicialPago;
+            row["FechaFinalPagoSAT"] = Nomina.FechaFinalPago.Year < 1753 ? new DateTime(1754, 1, 1) : Nomina.FechaFinalPago;
             row["NumDiasPagadosSAT"] = Nomina.NumDiasPagados;
             if (Nomina.Emisor != null)
             {
@@ -127,7 +127,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
             {
                 row["CURPSAT"] = string.Empty;
                 row["NumSeguridadSocialSAT"] = string.Empty;
-                row["FechaInicioRelLaboralSAT"] = DateTime.MinValue;
+                row["FechaInicioRelLaboralSAT"] = new DateTime(1754, 1, 1);
                 row["AntiguedadSAT"] = string.Empty;
                 row["TipoContratoSAT"] = string.Empty;
                 row["SindicalizadoSAT"] = string.Empty;
@@ -178,7 +178,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
             row["TotalSAT"] = Convert.ToDecimal(Comprobante.total);
             row["ConceptoPagoSAT"] = Comprobante.Conceptos[0].descripcion;
 
-            row["ClaveNominaSAT"] = string.Format("{0}{1}{2}{3}{4}{5}", Comprobante.Receptor.rfc, Nomina.Receptor.NumEmpleado, Nomina.FechaInicialPago.ToString("yyyyMMdd"), Nomina.FechaFinalPago.ToString("yyyyMMdd"), UUID.Replace("-", ""), Comprobante.Conceptos[0].descripcion.Replace(" ", ""));
+            row["ClaveNominaSAT"] = string.Format("{0}{1}{2}{3}{4}{5}", Comprobante.Receptor.rfc, row["NumEmpleadoSAT"], Nomina.FechaInicialPago.ToString("yyyyMMdd"), Nomina.FechaFinalPago.ToString("yyyyMMdd"), UUID.Replace("-", ""), Comprobante.Conceptos[0].descripcion.Replace(" ", ""));
 
             row["DiasHorasExtraSAT"] = "0";
             row["HorasExtraSAT"] = "0";

@@ -502,6 +502,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer
             try
             {
                 string sql = string.Empty;
+                m_dbMaestra_DAL.ConnectionString = this.ConnectionString;
                 string HeaderTable = m_dbMaestra_DAL.GetHeaderTableName(m_gMaestraSAT_DAL.BookName);
                 string requestUUIds = String.IsNullOrEmpty(UUIDs) ? string.Empty : string.Format("and UUIDSAT in ({0})", UUIDs);
 

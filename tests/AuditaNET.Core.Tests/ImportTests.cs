@@ -106,6 +106,8 @@ namespace AuditaNET.Core.Tests
                 Assert.Equal(new object[] { "5800.00", "3C9E2B7A-1D4F-4A6B-8E25-7F0A1B2C3D02", "5800.00" }, pago.Rows[0].ItemArray);
                 DataTable traslado = Rows("select t.ImpuestoSAT, t.ImporteSAT from ComplementosPagosPagoSAT p join ComplementosPagosImpuestosSAT i on i.OperacionIdSAT = p.NUM_DOC join ComplementosPagosTrasladoSAT t on t.OperacionIdSAT = i.NUM_DOC where p.OperacionIdSAT = @Id", info.ID);
                 Assert.Equal(new object[] { "IVA", "800.00" }, traslado.Rows[0].ItemArray);
+                DataTable retencion = Rows("select r.ImpuestoSAT, r.ImporteSAT from ComplementosPagosPagoSAT p join ComplementosPagosImpuestosSAT i on i.OperacionIdSAT = p.NUM_DOC join ComplementosPagosRetencionSAT r on r.OperacionIdSAT = i.NUM_DOC where p.OperacionIdSAT = @Id", info.ID);
+                Assert.Equal(new object[] { "ISR", "80.00" }, retencion.Rows[0].ItemArray);
                 Assert.Equal("Clientes", Maestra(info.ID)[9]);
                 Assert.Equal(5800m, Rows("select MontoPagoSAT from gMaestraSAT where NUM_DOC = @Id", info.ID).Rows[0][0]);
                 DataRow april = new CLS_gMaestraSAT_BAL().GetResumenAnualPagosG(2019, "Clientes", "FechaPago").Rows[0];
@@ -159,6 +161,14 @@ namespace AuditaNET.Core.Tests
                 config.FormatOutputName = "[SERIESAT]-[FOLIOSAT]";
                 new CLS_GeneralConfig_DAL().Update(config);
                 Assert.Equal("A-1024", bal.GetMaestraOutputFileName(info));
+
+                // Saved again as a new record from a file with its PDF beside it.
+                string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+                File.WriteAllText(Path.Combine(folder, "A.pdf"), "%PDF-1.4");
+                info.ID = 0;
+                int id = bal.Save(info, Path.Combine(folder, "A.xml"), null);
+                Directory.Delete(folder, true);
+                Assert.True(Convert.ToInt32(Rows("select IdPDFSAT from gMaestraSAT where NUM_DOC = @Id", id).Rows[0][0]) > 0);
             }
         }
     }

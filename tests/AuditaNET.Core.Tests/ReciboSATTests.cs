@@ -41,6 +41,12 @@ namespace AuditaNET.Core.Tests
                 DataRow r = SqlHelper.ExecuteDatatable("select * from gRecibosSAT", db.ConnectionString).Rows[0];
                 Assert.Equal(new object[] { "1.2", "1.2", Clave, "PEGJ850315AB1", "0042", new DateTime(2019, 1, 15), new DateTime(2019, 1, 1), 6800m },
                     new object[] { version, r["VersionSAT"], r["ClaveNominaSAT"], r["RFCSAT"], r["NumEmpleadoSAT"], Convert.ToDateTime(r["FechaPagoSAT"]), Convert.ToDateTime(r["FechaInicialPagoSAT"]), Convert.ToDecimal(r["TotalSAT"]) });
+
+                // A complement without its receptor: no employee number in the key.
+                cfdv3_2.Comprobante withoutReceptor = Nomina();
+                System.Xml.XmlElement nomina = withoutReceptor.Complemento.Any.Find(e => e.LocalName == "Nomina");
+                nomina.RemoveChild(nomina["nomina12:Receptor"]);
+                Assert.Equal(Clave.Replace("0042", ""), bal.Save("cfdi33_nomina.xml", withoutReceptor, ref version, Uuid));
             }
         }
 

@@ -5,6 +5,7 @@ using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer;
 using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.SATProcess;
 using LORVAVEX.MINETRA.Satelites.AuditaNET.Core.EntityObjects.SATProcess;
 using LORVAVEX.PROCNASA.DataAccess;
+using LORVAVEX.PROCNASA.GLOBAL;
 using Xunit;
 
 namespace AuditaNET.Core.Tests
@@ -30,6 +31,11 @@ namespace AuditaNET.Core.Tests
                 SqlHelper.ExecuteNonQuery("insert into SATProcessCFDI (SessionId, UUID, CFDIType, Downloaded, Imported, URL) values (" + id + ", 'A', 0, 1, 0, 'Descargado:OK'), (" + id + ", 'B', 0, 1, 0, 'Descargado:OK')", db.ConnectionString);
                 Assert.True(new CLS_SATProcess_DAL().SetCFDIStatusByUUIDs(id, "A", true, null));
                 Assert.Equal("Descargado:OK|Importado:OK Descargado:OK", SqlHelper.ExecuteScalar("select group_concat(URL, ' ') from (select URL from SATProcessCFDI order by UUID)", db.ConnectionString));
+
+                // The bulk loads need SQL Server, which does not answer here: the failure reaches the caller.
+                CONFIG.CONN_STRING_BOOK = db.ConnectionString + ";Connect Timeout=1";
+                Assert.ThrowsAny<Exception>(() => CLS_SATProcess_DAL.InsertCFDI(new DataTable()));
+                Assert.ThrowsAny<Exception>(() => CLS_SATProcess_DAL.InsertCANC(new DataTable()));
             }
         }
 
@@ -54,6 +60,12 @@ namespace AuditaNET.Core.Tests
                 Assert.True(CLS_SATProcess_DAL.SetStatusByUUID(cancelled));
                 Assert.Equal(2, register.GetCancelledResults(new DateTime(2019, 3, 1), new DateTime(2019, 3, 31), null).Rows.Count);
                 Assert.Equal(creditNote, ((DataRow)Assert.Single(register.GetCancelledResults(new DateTime(2019, 3, 11), new DateTime(2019, 3, 31), null).Rows))["UUID"]);
+
+                // A register made before the platform's connection is set, then given its own.
+                CONFIG.SystemConnectionString = string.Empty;
+                register = new CLS_RegistroComprobantesDescargados_DAL();
+                CONFIG.SystemConnectionString = register.ConnectionString = db.ConnectionString;
+                Assert.Equal(2, register.GetCancelledResults(new DateTime(2019, 3, 1), new DateTime(2019, 3, 31), null).Rows.Count);
                 Assert.Equal(creditNote, ((DataRow)Assert.Single(new CLS_SATProcess_DAL().GetCFDIsInserted(new DateTime(2019, 3, 31, 9, 5, 0), new DateTime(2019, 3, 31), false).Rows))[0]);
             }
         }

@@ -123,12 +123,13 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.SATProcess
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
             }
         }
 
         /// <summary>
-        /// Bulk-loads SATProcessCANC. Only SqlException is caught here.
+        /// Bulk-loads SATProcessCANC. A SqlException reaches the caller.
         /// </summary>
         public static void InsertCANC(DataTable dt)
         {
@@ -145,6 +146,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.SATProcess
                 }
                 catch (System.Data.SqlClient.SqlException)
                 {
+                    throw;
                 }
             }
         }
