@@ -12,6 +12,7 @@ namespace Microsoft.Office.Interop.Excel
     public interface _Application
     {
         Workbooks Workbooks { get; }
+        void Quit();
     }
 
     public class Application : _Application
@@ -22,6 +23,7 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public Workbooks Workbooks { get; }
+        public void Quit() { }
     }
 
     public interface Workbooks
@@ -35,6 +37,7 @@ namespace Microsoft.Office.Interop.Excel
     public interface _Workbook
     {
         Sheets Sheets { get; }
+        void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null);
     }
 
     public interface Workbook : _Workbook

@@ -143,6 +143,9 @@ namespace LORVAVEX.MINETRA.CoreFoundation.eBOOK.DataLayer
 
         static void Insert(SqliteConnection connection, string table, List<CLS_FieldValues> fields, object[] systemValues, string systemColumns)
         {
+            // As on SQL Server, a column may be named only once in an INSERT's column list.
+            if (fields.Select(f => f.FieldName).Distinct(StringComparer.OrdinalIgnoreCase).Count() < fields.Count)
+                throw new InvalidOperationException("A column name is specified more than once in the column list of an INSERT into " + table + ".");
             List<object> values = systemValues.Concat(fields.Select(f => f.StoredValue())).ToList();
             string columns = systemColumns + string.Concat(fields.Select(f => ", [" + f.FieldName + "]"));
             Books.Execute(connection, "insert into [" + table + "] (" + columns + ") values (" + string.Join(", ", values.Select((v, i) => "@p" + i)) + ")", values.ToArray());

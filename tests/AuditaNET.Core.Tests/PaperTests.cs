@@ -84,6 +84,11 @@ namespace AuditaNET.Core.Tests
                 Assert.Equal(new[] { "1 AP U1 1  51", "2 AR U2 0 UUID duplicado 52" },
                     Lines(dal.CargarBitacora("pagos.xlsx"), "Linea", "DocumentCode", "UUID", "Importado", "Error", "CfdiNumRegistroSAP"));
                 Assert.Equal(new[] { "U1", "U2" }, dal.GetEntityObject(id).Detalles.Select(d => d.CfdiUUID));
+
+                CLS_BitacoraPaper_Info log = dal.GetEntityObject(id);
+                log.Detalles[1].Importado = true;
+                Assert.Equal(1, dal.Update(log));
+                Assert.Equal(new[] { true, true }, dal.GetEntityObject(id).Detalles.Select(d => d.Importado));
             });
         }
 

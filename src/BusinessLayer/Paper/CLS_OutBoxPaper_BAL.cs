@@ -94,8 +94,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer.Paper
         }
 
         /// <summary>
-        /// Any failure is swallowed and returns null, so callers must check for null rather than
-        /// expect an exception.
+        /// A failure is thrown, as Insert does.
         /// </summary>
         public DataTable CargarBandeja()
         {
@@ -103,15 +102,14 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer.Paper
             {
                 return m_OutBoxPaperDAL.CargarBandeja();
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                return null;
+                throw new Exception(e.Message);
             }
         }
 
         /// <summary>
-        /// Any failure is swallowed and returns 0, which cannot be told apart from deleting no
-        /// rows.
+        /// A failure is thrown, so it is not taken for deleting no rows.
         /// </summary>
         public int Eliminar(int id)
         {
@@ -119,9 +117,9 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.BusinessLayer.Paper
             {
                 return m_OutBoxPaperDAL.Delete(id);
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                return 0;
+                throw new Exception(e.Message);
             }
         }
 

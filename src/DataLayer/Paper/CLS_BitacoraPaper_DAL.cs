@@ -130,12 +130,11 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
 					}
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
-				
+				throw new Exception(ex.Message);
 			}
-			// Returns null both when nothing matches and when any step fails, since the catch
-			// swallows every exception.
+			// Returns null when nothing matches; a failure is thrown.
 			return null;
 		}
 		
@@ -217,7 +216,6 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
 						fields = new List<CLS_FieldValues>();
 						fields.Add(new CLS_FieldValues("Linea", item.Linea.ToString(), ModEnums.FieldType.Integer));
 						fields.Add(new CLS_FieldValues("Origen", item.Origen));
-						fields.Add(new CLS_FieldValues("Origen", item.Origen));
 						fields.Add(new CLS_FieldValues("CfdiUUID", item.CfdiUUID));
 						fields.Add(new CLS_FieldValues("Importado", (item.Importado ? 1 : 0).ToString(), ModEnums.FieldType.Integer));
 						fields.Add(new CLS_FieldValues("ErrorPaper", item.ErrorPaper));
@@ -282,7 +280,10 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
 					return Convert.ToInt32(SqlHelper.ExecuteScalar(sqlquery, ConnectionString));
 				}
 			}
-			catch {}
+			catch (Exception ex)
+			{
+				throw new Exception(ex.Message);
+			}
 			return 0;
 		}
 		/// <summary>
@@ -397,10 +398,9 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
 
 				return item;
 			}
-			catch
+			catch (Exception ex)
 			{
-				// A row that fails to map becomes null, and GetDetalle adds that null to its list.
-				return null;
+				throw new Exception(ex.Message);
 			}
 		}
 		/// <summary>

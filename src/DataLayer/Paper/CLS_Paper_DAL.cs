@@ -154,7 +154,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
                     ht.Add("@NumRegistroBusqueda", NumRef);
                     ht.Add("@Tipo", TipoReporte);
 
-                    DataTable dtreporte = SqlHelper.GetTableFromStoredProcedure("SP_Audi_ReportesPaper", ht, CONFIG.SystemConnectionString);
+                    DataTable dtreporte = SqlHelper.GetTableFromStoredProcedure("SP_Audi_ReportesPaper", ht, this.ConnectionString);
                     return dtreporte;
                 }
                 else
@@ -185,7 +185,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
                     ht.Add("@TIPO", Tipo);
                     ht.Add("@CampoFecha", CampoFecha);
 
-                    DataTable dtreporte = SqlHelper.GetTableFromStoredProcedure("SP_Aud_PaperComparativo02", ht, CONFIG.SystemConnectionString);
+                    DataTable dtreporte = SqlHelper.GetTableFromStoredProcedure("SP_Aud_PaperComparativo02", ht, this.ConnectionString);
                     return dtreporte;
                 }
                 else
@@ -456,7 +456,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
 
                 if (!string.IsNullOrEmpty(HeaderTableName))
                 {
-                    string sql = string.Format("DELETE FROM {0};", HeaderTableName);
+                    string sql = string.Format("DELETE FROM {0}; SELECT @@RowCount", HeaderTableName);
 
                     return Convert.ToInt32(SqlHelper.ExecuteScalar(sql, this.ConnectionString));
                 }
@@ -511,6 +511,8 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
                 strConn = "Select * from [" + ws.Name + "$]";
                 strTabla = ws.Name;
             }
+            oWB.Close(false);
+            Excel.Quit();
 
             String strConexion = "provider=Microsoft.ACE.OLEDB.12.0;Data Source='" + FileName + "';Extended Properties=Excel 12.0;";
 
@@ -529,6 +531,10 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
             {
                 System.Windows.Forms.MessageBox.Show("Error, Verificar el archivo o el nombre de la hoja", ex.Message);
             }
+            finally
+            {
+                if (CnOleDB != null) CnOleDB.Dispose();
+            }
 
             return DataSetOleDB;
 
@@ -537,6 +543,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
         public System.Data.DataTable ConvertToDataTable(string path)
         {
             System.Data.DataTable tbl = null;
+            Microsoft.Office.Interop.Excel.Application ExcelApp = null;
 
             try
             {
@@ -544,7 +551,7 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
                 object index = 1;
                 tbl = new System.Data.DataTable();
 
-                Microsoft.Office.Interop.Excel.Application ExcelApp = new Microsoft.Office.Interop.Excel.Application();
+                ExcelApp = new Microsoft.Office.Interop.Excel.Application();
 
                 Microsoft.Office.Interop.Excel.Workbook ExcelBook = ExcelApp.Workbooks.Open(path, 0, true, 5, "", "", true, Microsoft.Office.Interop.Excel.XlPlatform.xlWindows, "\t", false, false, 0, true, 1, 0);
 
@@ -578,8 +585,14 @@ namespace LORVAVEX.MINETRA.Satelites.AuditaNET.Core.DataLayer.Paper
                 //Close Excel file
                 ExcelBook.Workbooks.Close();
             }
-            catch (Exception)
-	        {	       
+            catch (Exception ex)
+	        {
+                throw new Exception(ex.Message);
+            }
+            finally
+            {
+                // Excel is quit, and a workbook left open by a failed read closed, on every path.
+                if (ExcelApp != null) { ExcelApp.Workbooks.Close(); ExcelApp.Quit(); }
             }
 
             return tbl;
